@@ -1,0 +1,8 @@
+namespace LorvoRio.DBBR
+{
+    enum MonitoringState:int
+    {
+        StartMonitoring = -2,
+        StopMonitoring = -1
+    }
+}

@@ -1,0 +1,9 @@
+namespace LorvoRio.DO
+{
+    public class StateChange
+    {
+        public StateChange()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace LorlaNo
+{
+    /// <summary>
+    /// Result of comparing two versions: whether the candidate is newer than, equal to, or older
+    /// than the current one.
+    /// </summary>
+    enum SuberversionCheck { Newer, Same, Older }
+}
