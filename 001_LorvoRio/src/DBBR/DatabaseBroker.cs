@@ -4,10 +4,8 @@ using System.Data;
 using System.Data.SQLite;
 using LorvoRio.ARP;
 using LorvoRio.DO;
-using LorvoRio.Helpers;
 using LorvoRio.PING;
 using LorvoRio.SNMP;
-using LorvoRio.Traceroute;
 using LorvoRio.Signal;
 
 namespace LorvoRio.DBBR

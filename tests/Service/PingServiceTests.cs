@@ -1,0 +1,67 @@
+using System.IO;
+using Xunit;
+
+namespace Tests.Service
+{
+    [Collection("service")]
+    public class PingServiceTests
+    {
+        private static long addPing(TestDb db, int responseLimit)
+        {
+            long r = db.AddRouter();
+            db.Exec("INSERT INTO ping (idRutera, brojPaketa, velicinaPaketa, timeout, uslov_responseTime, periodProvere) VALUES (@p0, 1, 32, 1000, @p1, 300)", r, responseLimit);
+            long id = db.Count("SELECT max(idAkcije) FROM ping");
+            db.Link(r, 1, id);
+            return id;
+        }
+
+        [Fact]
+        public void StartWritesStartRowsAndLogs_StopWritesStopRows()
+        {
+            using (var db = new TestDb())
+            {
+                addPing(db, 1000);
+                db.Exec("UPDATE ping SET enabled = 0");
+                var svc = ServiceRunner.Start();
+                Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = -2 AND poruka = 'StartMonitoring'"));
+                Assert.NotEmpty(Directory.GetFiles(db.Folder, "Log*.txt"));
+                ServiceRunner.Stop(svc);
+                Assert.True(LorvoRio.Program.AllStop);
+                Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = -1 AND poruka = 'StopMonitoring'"));
+            }
+        }
+
+        [Fact]
+        public void PingOnLoopbackSucceedsAndCounts()
+        {
+            using (var db = new TestDb())
+            {
+                addPing(db, 1000);
+                var svc = ServiceRunner.Start();
+                Assert.True(db.WaitFor("SELECT count(*) FROM stats WHERE total >= 2"));
+                ServiceRunner.Stop(svc);
+                Assert.Equal(1L, db.Scalar("SELECT rezultatTesta FROM last_info"));
+                Assert.StartsWith("Reply from: 127.0.0.1", (string)db.Scalar("SELECT poruka FROM last_info"));
+                Assert.Equal(1, db.Count("SELECT count(*) FROM stats WHERE total = success_count AND total >= 2"));
+                // -2 at start, then one change to 1; equal results log no further change.
+                Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 1"));
+            }
+        }
+
+        [Fact]
+        public void ReplySlowerThanTheLimitFails()
+        {
+            using (var db = new TestDb())
+            {
+                addPing(db, -1);
+                var svc = ServiceRunner.Start();
+                Assert.True(db.WaitFor("SELECT count(*) FROM stats WHERE total >= 1"));
+                ServiceRunner.Stop(svc);
+                Assert.Equal(0L, db.Scalar("SELECT rezultatTesta FROM last_info"));
+                Assert.Equal("Reply time longer then specified", db.Scalar("SELECT poruka FROM last_info"));
+                Assert.Equal(0L, db.Scalar("SELECT success_count FROM stats"));
+                Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 0"));
+            }
+        }
+    }
+}
