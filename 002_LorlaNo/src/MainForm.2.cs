@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using System.Threading;
 using System.ServiceProcess;
 using System.Data.SQLite;
-using ConversionPingControlsToDB;
 using System.Net;
 
 namespace LorlaNo
@@ -314,7 +313,7 @@ namespace LorlaNo
         private void traverseAllChildrenOfSelectedGroup(TreeNode tview)
         {
             // Both id collections are cleared and filled only while thisLock is held.
-            lock (this.thisLock)
+            lock (thisLock)
             {
                 this._allChildrenOfSelectedGroupGroupIDs.Clear();
                 this._allChildrenOfSelectedGroupRouterIDs.Clear();
@@ -1007,7 +1006,6 @@ namespace LorlaNo
             }
         }
 
-        delegate void RefreshRuterDataSet();
 
         /// <summary>
         /// May be called from worker threads such as the upload, and re-enters itself on the UI

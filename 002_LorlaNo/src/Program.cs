@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using LorlaNo.Properties;
 using System.IO;
-using LorlaNo.SNMP;
 using LorlaNo.ruterDataSetTableAdapters;
 using System.Data.SQLite;
 
