@@ -733,7 +733,7 @@ namespace LorlaNo
             {
                 groupsTree.SelectedNode = groupsTree.Nodes[0];
             }
-            if (this.serviceRunning)
+            if (serviceRunning)
             {
                 RestartServiceThread();
             }
