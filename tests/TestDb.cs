@@ -65,7 +65,8 @@ namespace Tests
             var end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end)
             {
-                if (Count(sql) > 0) return true;
+                // The running service may hold the write lock for a moment; then poll again.
+                try { if (Count(sql) > 0) return true; } catch (SQLiteException) { }
                 System.Threading.Thread.Sleep(100);
             }
             return false;

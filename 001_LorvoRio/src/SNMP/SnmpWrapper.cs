@@ -256,7 +256,7 @@ namespace LorvoRio.SNMP
                                                 break;
                                             case 4: numericMibData = System.BitConverter.ToInt32(datatype, 0); break;
                                             case 8: numericMibData = System.BitConverter.ToInt64(datatype, 0); break;
-                                            case 3: break;
+                                            case 3: numericMibData = datatype[0] | datatype[1] << 8 | datatype[2] << 16; break;
                                         }
 
                                         //Check the Response String
