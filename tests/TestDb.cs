@@ -65,8 +65,7 @@ namespace Tests
             var end = DateTime.Now.AddMilliseconds(ms);
             while (DateTime.Now < end)
             {
-                // The running service may hold the write lock for a moment; then poll again.
-                try { if (Count(sql) > 0) return true; } catch (SQLiteException) { }
+                if (Count(sql) > 0) return true;
                 System.Threading.Thread.Sleep(100);
             }
             return false;

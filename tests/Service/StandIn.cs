@@ -10,8 +10,8 @@ namespace Tests.Service
     {
         public static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
 
-        /// <summary>Starts a program and waits until its output holds the given mark.</summary>
-        public static Process Start(string file, string args, string mark)
+        /// <summary>Starts a program and waits until its output holds the given mark; Dispose ends it.</summary>
+        public static Running Start(string file, string args, string mark)
         {
             var p = new Process { StartInfo = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
             var ready = new ManualResetEventSlim();
@@ -21,15 +21,23 @@ namespace Tests.Service
             p.Start();
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
-            if (!ready.Wait(10000)) { Stop(p); throw new Exception(file + " did not start"); }
-            return p;
+            var r = new Running { p = p };
+            if (!ready.Wait(10000)) { r.Dispose(); throw new Exception(file + " did not start"); }
+            return r;
         }
 
-        public static void Stop(Process p)
+        public class Running : IDisposable
         {
-            if (!p.HasExited) p.Kill();
-            p.WaitForExit();
-            p.Dispose();
+            internal Process p;
+
+            public void Dispose()
+            {
+                if (p == null) return;
+                if (!p.HasExited) p.Kill();
+                p.WaitForExit();
+                p.Dispose();
+                p = null;
+            }
         }
 
         public static int Run(string file, string args)
