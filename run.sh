@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts the parts as their users run them, against the shared database, which is made from
-# schema.sql the first time.  ./run.sh service start | service stop
+# schema.sql the first time.  ./run.sh service start | service stop | program
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -14,5 +14,9 @@ case "$1 $2" in
     echo "MonitoringService started; log: $DATA/Log$(date +%Y%m%d).txt" ;;
   "service stop")
     kill "$(cat /tmp/LorvoRio.lock)" && echo "MonitoringService stopped" ;;
-  *) echo "usage: $0 service start|stop"; exit 2 ;;
+  "program ")
+    dotnet build -v q -nologo 002_LorlaNo/LorlaNo.csproj >/dev/null
+    export DISPLAY="${DISPLAY:-:99}"
+    exec mono 002_LorlaNo/bin/Debug/net48/LorlaNo.exe ;;
+  *) echo "usage: $0 service start|stop | program"; exit 2 ;;
 esac

@@ -2,6 +2,9 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 
+// Tests share process-wide state (|DataDirectory|, the log folder, the service), so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>

@@ -292,9 +292,9 @@ namespace LorlaNo
             }
             StringBuilder query = new StringBuilder(golemUpit);
             query.Append(" where li.idGrupe in ");
-            query.Append(_allChildrenOfSelectedGroupGroupIDs.ToString());
+            query.Append("(" + GroupIds + ")");
             query.Append(" and li.idRutera in ");
-            query.Append(_allChildrenOfSelectedGroupRouterIDs.ToString());
+            query.Append("(" + RouterIds + ")");
             (this.dataAdapter.SelectCommand as SQLiteCommand).CommandText = query.ToString();
             this.ruteriDataGridView.ClearSelection();
             this.ruterDataSet.stanje_unita.Clear();

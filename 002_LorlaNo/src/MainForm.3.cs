@@ -782,6 +782,10 @@ namespace LorlaNo
 
             int statusa = int.Parse(row.Cells["status"].Value.ToString());
 
+            // A stopped service or a check in the "Turned off" state is drawn as stopped (grey, stop
+            // icon) whatever its status; each paint sets one icon, as a changed cell repaints its row.
+            if (serviceRunning == false || row.Cells["state"].Value.ToString().Equals("Turned off"))
+                statusa = -1;
             switch (statusa)
             {
                 case 1:
@@ -801,15 +805,6 @@ namespace LorlaNo
                     break;
             }
 
-            // A stopped service or a check in the "Turned off" state overrides the colours set by
-            // status and shows the stop icon.
-            if (serviceRunning == false || row.Cells["state"].Value.ToString().Equals("Turned off"))
-            {
-                row.DefaultCellStyle.SelectionForeColor = Color.White;
-                row.DefaultCellStyle.BackColor = Color.LightGray;
-                (row.Cells["status_icon"] as DataGridViewImageCell).Value = stopIcon;
-                statusa = -3;
-            }
         }
 
         private void ruteriDataGridView_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)

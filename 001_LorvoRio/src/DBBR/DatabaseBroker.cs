@@ -381,7 +381,7 @@ namespace LorvoRio.DBBR
                     tabela___.Columns.Add(k);
                 }
 
-                SQLiteDataReader sr = cmd.ExecuteReader();
+                using (SQLiteDataReader sr = cmd.ExecuteReader())
 
                 if (sr.HasRows)
                 {
