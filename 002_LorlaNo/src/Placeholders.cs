@@ -8,14 +8,6 @@ using System.Windows.Forms;
 // callers use; an issue that writes one for real deletes its block here.
 namespace LorlaNo
 {
-    // ---- Groups ----
-    // Issue 5 (Groups) fills AddGroup.
-    internal class AddGroup : Form { public AddGroup(int idParent, TreeView tree, ContextMenuStrip menu) { } }
-    // Issue 5 (Groups) fills RenameGroup.
-    internal class RenameGroup : Form { public RenameGroup(GroupNode group, MainForm mf, TreeNode node) { } }
-    // Issue 5 (Groups) fills StatisticsGroup.
-    internal class StatisticsGroup : Form { public StatisticsGroup(TreeNode node, int devices, int downDevices) { } }
-
     // ---- Units ----
     // Issue 6 (Units) fills frmNewUnit.
     internal class frmNewUnit : Form
