@@ -533,7 +533,7 @@ namespace LorlaNo
             // connection and closes it in finally.
             while (true)
             {
-                Communication com = new Communication("10.0.10.170");
+                Communication com = new Communication(Properties.Settings.Default.testAddress);
 
                 string test = "admin\radmin\r";
 

@@ -15,5 +15,9 @@ namespace LorlaNo.Properties
 
         [ApplicationScopedSetting, SpecialSetting(SpecialSetting.ConnectionString), DefaultSettingValue(@"Data Source=|DataDirectory|\ruter.db")]
         public string ruterConnectionString => (string)this["ruterConnectionString"];
+
+        /// <summary>The device the Test menu reads the signal level from; the Settings window saves it per user.</summary>
+        [UserScopedSetting, DefaultSettingValue("10.0.10.170")]
+        public string testAddress { get => (string)this["testAddress"]; set => this["testAddress"] = value; }
     }
 }
