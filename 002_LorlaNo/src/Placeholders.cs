@@ -45,16 +45,6 @@ namespace LorlaNo
         public string auth, dialString, imei, initialString, ipAddress, netmask, password, provider, retry, username;
     }
 
-    // ---- Checks ----
-    // Issue 7 (Checks) fills AddCheck.
-    internal class AddCheck : Form
-    {
-        public AddCheck(TreeNode node, int checkType, MainForm mf) { }
-        public AddCheck(string deviceName, string address, DataTable dt, int idTipaAkcije, MainForm mf) { }
-    }
-    // Issue 7 (Checks) fills Statistics.
-    internal class Statistics : Form { public Statistics(int idGroup, int idRutera, int idTipaAkcije, int idAkcije) { } }
-
     // ---- Alarms ----
     // Issue 8 (Alarms) fills AlarmFormDialog.
     internal class AlarmFormDialog : Form { public AlarmFormDialog(TreeView tree, int alarmType) { } }
