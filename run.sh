@@ -16,7 +16,7 @@ case "$1 $2" in
     kill "$(cat /tmp/LorvoRio.lock)" && echo "MonitoringService stopped" ;;
   "program ")
     dotnet build -v q -nologo 002_LorlaNo/LorlaNo.csproj >/dev/null
-    export DISPLAY="${DISPLAY:-:99}"
+    export DISPLAY="${DISPLAY:-:99}" MONO_EVENTLOG_TYPE="local:$DATA/eventlog"   # event-log alarms as files
     exec mono 002_LorlaNo/bin/Debug/net48/LorlaNo.exe ;;
   *) echo "usage: $0 service start|stop | program"; exit 2 ;;
 esac

@@ -55,38 +55,6 @@ namespace LorlaNo
     // Issue 7 (Checks) fills Statistics.
     internal class Statistics : Form { public Statistics(int idGroup, int idRutera, int idTipaAkcije, int idAkcije) { } }
 
-    // ---- Alarms ----
-    // Issue 8 (Alarms) fills AlarmFormDialog.
-    internal class AlarmFormDialog : Form { public AlarmFormDialog(TreeView tree, int alarmType) { } }
-    // Issue 8 (Alarms) fills AlarmCheck.
-    internal class AlarmCheck : Form { public AlarmCheck(long idTipaAkcije, long idAkcije, int alarmType) { } }
-    // Issue 8 (Alarms) fills EditSpecificAlarm.
-    internal class EditSpecificAlarm : Form
-    {
-        public event EventHandler<AlarmChangedArgs> AlarmChanged;
-        public EditSpecificAlarm(int idTipaAlarma, int idAlarma, int idRutera) { }
-    }
-    // Issue 8 (Alarms) fills SmsAlarm.
-    internal class SmsAlarm : AlarmInterface
-    {
-        int idAlarma;
-        public SmsAlarm(int idAlarma, string gatewayIp, int gatewayPort, string destination, string success, string failure) { this.idAlarma = idAlarma; }
-        public override int getIdAlarma() { return idAlarma; }
-        public override int getIdTipa() { return 2; }
-        public override string getType() { return "Sms"; }
-        public override void executeAlarm(string alarmText, bool isUp) { }
-    }
-    // Issue 8 (Alarms) fills EventLogAlarm.
-    internal class EventLogAlarm : AlarmInterface
-    {
-        int idAlarma;
-        public EventLogAlarm(int idAlarma, EventLogEntryType type, string success, string failure) { this.idAlarma = idAlarma; }
-        public override int getIdAlarma() { return idAlarma; }
-        public override int getIdTipa() { return 4; }
-        public override string getType() { return "EventLog"; }
-        public override void executeAlarm(string alarmText, bool isUp) { }
-    }
-
     // ---- Files ----
     // Issue 9 (Files) fills Files.
     internal class Files : Form { public Files(MainForm mf) { } }
