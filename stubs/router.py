@@ -3,8 +3,11 @@
 A request is STX(2), two opcode bytes, little-endian length, data, XOR checksum of opcode..data, ETX(3).
 An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a zero byte,
 little-endian length, data and the XOR of its data. The device state comes from the options.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM]"""
-import argparse, socketserver
+It also answers the network scan's enquiry on UDP 7477 (Broadcast.cs), see Enquiry.
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] ..."""
+import argparse, os, socketserver, threading, time
+
+STARTED = time.time()
 
 OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data
 
@@ -31,6 +34,17 @@ def login(opts, fields):
 def signal(opts, fields):
     login(opts, fields)
     return str(opts.signal).encode()
+
+
+@op(4, 4)
+def info(opts, fields):
+    """The status in RouterParams' format: Key=Value lines."""
+    login(opts, fields)
+    u = os.uname()
+    state = dict(Model=opts.model, FirmwareVersion=opts.firmware, KernelVersion=u.version, KernelRelease=u.release,
+                 UpTime=int(time.time() - STARTED), IPAddress=opts.bind, SubnetMask=opts.netmask, RouterID=opts.serial,
+                 Signal_info=opts.signal)
+    return "".join("%s=%s\n" % kv for kv in state.items()).encode()
 
 
 def block(data, marker=0x84):
@@ -66,13 +80,37 @@ class Handler(socketserver.StreamRequestHandler):
             self.wfile.write(b"\x02" + out + b"\x03")
 
 
+class Enquiry(socketserver.BaseRequestHandler):
+    """UDP 7477: the scan's enquiry is a frame with opcode 4,4 and no data. The answer, to the
+    sender's address and port, is STX, 0x84, 4, little-endian length, CR-separated fields (address,
+    netmask, serial, model and firmware as Key=Value, then the dial-up settings by position), XOR, ETX."""
+    def handle(self):
+        data, sock = self.request
+        if data[:3] != b"\x02\x04\x04":
+            return
+        o = self.server.opts
+        fields = ["IPadd=" + o.bind, "NMadd=" + o.netmask, "Router_id=" + o.serial, "Model_name=" + o.model,
+                  "Firmware_version=" + o.firmware] + o.dialup.split(",")
+        sock.sendto(b"\x02\x84\x04" + block(("\r".join(fields) + "\r").encode())[2:] + b"\x03", self.client_address)
+
+
 if __name__ == "__main__":
-    p = argparse.ArgumentParser(description="Router stand-in on TCP 7878")
+    p = argparse.ArgumentParser(description="Router stand-in on TCP 7878 and UDP 7477")
     p.add_argument("--bind", default="127.0.0.1")
     p.add_argument("--user", default="admin")
     p.add_argument("--password", default="admin")
     p.add_argument("--signal", type=int, default=-65, help="signal level in dBm")
+    p.add_argument("--model", default="R-100")
+    p.add_argument("--firmware", default="1.0")
+    p.add_argument("--serial", default="SN0001")
+    p.add_argument("--netmask", default="255.0.0.0")
+    p.add_argument("--dialup", default="internet,gprs,gprs,pap,ATZ,*99***1#,3,true,start",
+                   help="provider,user,password,auth,init string,dial string,retries,enabled,start")
     opts = p.parse_args()
+    socketserver.ThreadingUDPServer.allow_reuse_address = True  # the scanning program binds *:7477 too
+    udp = socketserver.ThreadingUDPServer((opts.bind, 7477), Enquiry)
+    udp.opts = opts
+    threading.Thread(target=udp.serve_forever, daemon=True).start()
     socketserver.ThreadingTCPServer.allow_reuse_address = True
     server = socketserver.ThreadingTCPServer((opts.bind, 7878), Handler)
     server.daemon_threads = True

@@ -33,7 +33,7 @@ namespace LorlaNo
         public void sendBroadcast(byte[] data, byte msbOPC, byte lsbOPC)
         {
 
-            IPEndPoint ep = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 7477);
+            IPEndPoint ep = new IPEndPoint(IPAddress.Parse(Properties.Settings.Default.broadcastAddress), 7477);
             Console.WriteLine("Saljem");
             byte[] msg = getSendCommand(data, msbOPC, lsbOPC);
             socket.SendTo(msg, ep);

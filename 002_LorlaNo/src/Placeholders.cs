@@ -16,35 +16,6 @@ namespace LorlaNo
     // Issue 5 (Groups) fills StatisticsGroup.
     internal class StatisticsGroup : Form { public StatisticsGroup(TreeNode node, int devices, int downDevices) { } }
 
-    // ---- Units ----
-    // Issue 6 (Units) fills frmNewUnit.
-    internal class frmNewUnit : Form
-    {
-        public frmNewUnit(MainForm mf, GroupNode group, TreeNode node) { }
-        public void clearToolstripLabel() { }
-    }
-    // Issue 6 (Units) fills AdvancedSearch.
-    internal class AdvancedSearch : Form
-    {
-        public AdvancedSearch(MainForm mf) { }
-        public AdvancedSearch(MainForm mf, int[] ids) { }
-    }
-    // Issue 6 (Units) fills ScanNetworkForRouters.
-    internal class ScanNetworkForRouters : Form
-    {
-        public Hashtable sviRuteri = new Hashtable();
-        public ScanNetworkForRouters(MainForm mf, GroupNode group, TreeNode node) { }
-        public void onEnquiryFinished(DataTable table) { }
-        public void setLabelText(string text, bool b) { }
-        public void setProgrressBarMarque() { }
-    }
-    // Issue 6 (Units) fills Router.
-    internal class Router
-    {
-        public bool enable, start;
-        public string auth, dialString, imei, initialString, ipAddress, netmask, password, provider, retry, username;
-    }
-
     // ---- Checks ----
     // Issue 7 (Checks) fills AddCheck.
     internal class AddCheck : Form

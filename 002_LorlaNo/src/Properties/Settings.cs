@@ -15,5 +15,9 @@ namespace LorlaNo.Properties
 
         [ApplicationScopedSetting, SpecialSetting(SpecialSetting.ConnectionString), DefaultSettingValue(@"Data Source=|DataDirectory|\ruter.db")]
         public string ruterConnectionString => (string)this["ruterConnectionString"];
+
+        // Where the network scan sends its enquiry (UDP 7477); a run against a stand-in names its address.
+        [ApplicationScopedSetting, DefaultSettingValue("255.255.255.255")]
+        public string broadcastAddress => (string)this["broadcastAddress"];
     }
 }
