@@ -109,6 +109,7 @@ namespace LorlaNo
             this.Name = "ScanNetworkForRouters";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Scan network for routers";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ScanNetworkForRouters_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.dgvRouters)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

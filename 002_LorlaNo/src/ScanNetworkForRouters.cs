@@ -63,6 +63,14 @@ namespace LorlaNo
             btnScan.Enabled = btnAdd.Enabled = true;
         }
 
+        /// <summary>
+        /// The form stays open while a scan runs, as the scan thread reports to it.
+        /// </summary>
+        private void ScanNetworkForRouters_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = !btnScan.Enabled;
+        }
+
         private void btnAdd_Click(object sender, EventArgs e)
         {
             DataTable table = (DataTable)dgvRouters.DataSource;
