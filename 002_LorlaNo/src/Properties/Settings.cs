@@ -19,5 +19,9 @@ namespace LorlaNo.Properties
         /// <summary>The device the Test menu reads the signal level from; the Settings window saves it per user.</summary>
         [UserScopedSetting, DefaultSettingValue("10.0.10.170")]
         public string testAddress { get => (string)this["testAddress"]; set => this["testAddress"] = value; }
+
+        // Where the network scan sends its enquiry (UDP 7477); a run against a stand-in names its address.
+        [ApplicationScopedSetting, DefaultSettingValue("255.255.255.255")]
+        public string broadcastAddress => (string)this["broadcastAddress"];
     }
 }
