@@ -3,10 +3,11 @@
 A request is STX(2), two opcode bytes, little-endian length, data, XOR checksum of opcode..data, ETX(3).
 An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a zero byte,
 little-endian length, data and the XOR of its data. The device state comes from the options.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM]"""
-import argparse, socketserver
+An upload (5,1 firmware, 5,2 configuration) gets ACK (6), then the file's bytes come raw.
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--files DIR]"""
+import argparse, os, socketserver
 
-OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data
+OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data (or it and a reader)
 
 
 def op(a, b):
@@ -31,6 +32,31 @@ def login(opts, fields):
 def signal(opts, fields):
     login(opts, fields)
     return str(opts.signal).encode()
+
+
+def upload(opts, fields, kind):
+    """Fields: credentials and the file's size. Answers ACK and a reader for the bytes that follow,
+    which keeps them as the file <kind> in the --files folder."""
+    size = int(login(opts, fields)[0])
+
+    def receive(rfile):
+        data = rfile.read(size)
+        if len(data) != size:
+            raise Error("File incomplete")
+        with open(os.path.join(opts.files, kind), "wb") as f:
+            f.write(data)
+        return ("Stored %d bytes of %s" % (size, kind)).encode()
+    return b"\x06", receive
+
+
+@op(5, 1)
+def firmware(opts, fields):
+    return upload(opts, fields, "firmware")
+
+
+@op(5, 2)
+def config(opts, fields):
+    return upload(opts, fields, "config")
 
 
 def block(data, marker=0x84):
@@ -60,7 +86,11 @@ class Handler(socketserver.StreamRequestHandler):
                     raise Error("Bad checksum or end of frame")
                 if (head[0], head[1]) not in OPS:
                     raise Error("Unknown opcode")
-                out = block(OPS[(head[0], head[1])](self.server.opts, data.decode("latin-1").split("\r")))
+                out = OPS[(head[0], head[1])](self.server.opts, data.decode("latin-1").split("\r"))
+                if isinstance(out, tuple):  # the answer, and a reader of what follows the frame
+                    self.wfile.write(b"\x02" + block(out[0]) + b"\x03")
+                    out = out[1](self.rfile)
+                out = block(out)
             except Error as e:
                 out = block(str(e).encode(), 0x85)
             self.wfile.write(b"\x02" + out + b"\x03")
@@ -72,6 +102,7 @@ if __name__ == "__main__":
     p.add_argument("--user", default="admin")
     p.add_argument("--password", default="admin")
     p.add_argument("--signal", type=int, default=-65, help="signal level in dBm")
+    p.add_argument("--files", default=".", help="folder that keeps uploaded files")
     opts = p.parse_args()
     socketserver.ThreadingTCPServer.allow_reuse_address = True
     server = socketserver.ThreadingTCPServer((opts.bind, 7878), Handler)

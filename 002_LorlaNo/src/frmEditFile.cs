@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Forms;
+
+namespace LorlaNo
+{
+    /// <summary>
+    /// Search and edit files: lists the files whose name or version contains the search text and
+    /// saves the names, versions and types changed in the grid.
+    /// </summary>
+    public partial class frmEditFile : Form
+    {
+        MainForm mainForm;
+
+        public frmEditFile(MainForm mf)
+        {
+            InitializeComponent();
+            mainForm = mf;
+            tip_fajlaTableAdapter.Fill(ruterDataSet.tip_fajla);
+            fajlTableAdapter.FillBySearch(ruterDataSet.fajl, "");
+        }
+
+        private void btnSearch_Click(object sender, EventArgs e)
+        {
+            fajlTableAdapter.FillBySearch(ruterDataSet.fajl, txtSearch.Text);
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The grid's current row stays in edit until ended here.
+                dgvFiles.EndEdit();
+                fajlBindingSource.EndEdit();
+                fajlTableAdapter.Update(ruterDataSet.fajl);
+                mainForm.refreshFajlTable();
+            }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}
