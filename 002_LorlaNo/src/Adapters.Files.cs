@@ -9,10 +9,10 @@ namespace LorlaNo.ruterDataSetTableAdapters
             return Exec("INSERT INTO fajl (idTipaFajla, nazivFajla, verzija, sadrzaj_fajla) VALUES (@p0, @p1, @p2, @p3)", idTipaFajla, nazivFajla, verzija, sadrzaj_fajla);
         }
 
-        /// <summary>The files whose name or version contains the text.</summary>
+        /// <summary>The files whose name or version contains the text, with their type's name.</summary>
         public void FillBySearch(ruterDataSet.fajlDataTable t, string text)
         {
-            FillTable(t, "SELECT * FROM fajl WHERE nazivFajla LIKE @p0 OR verzija LIKE @p0", "%" + text + "%");
+            FillTable(t, "SELECT f.*, t.NazivTipa FROM fajl f JOIN tip_fajla t ON t.idTipaFajla = f.idTipaFajla WHERE f.nazivFajla LIKE @p0 OR f.verzija LIKE @p0", "%" + text + "%");
         }
 
         /// <summary>The files of the type not yet given to the unit.</summary>
@@ -21,12 +21,12 @@ namespace LorlaNo.ruterDataSetTableAdapters
             FillTable(t, "SELECT * FROM fajl WHERE idTipaFajla = @p0 AND idFajla NOT IN (SELECT idFajla FROM ruter_fajl WHERE idRutera = @p1)", idTipaFajla, idRutera);
         }
 
-        /// <summary>Writes the type, name and version of the changed rows.</summary>
+        /// <summary>Writes the name and version of the changed rows.</summary>
         public int Update(ruterDataSet.fajlDataTable t)
         {
             int n = 0;
             foreach (DataRow r in t.Select(null, null, DataViewRowState.ModifiedCurrent))
-                n += Exec("UPDATE fajl SET idTipaFajla = @p0, nazivFajla = @p1, verzija = @p2 WHERE idFajla = @p3", r["idTipaFajla"], r["nazivFajla"], r["verzija"], r["idFajla"]);
+                n += Exec("UPDATE fajl SET nazivFajla = @p0, verzija = @p1 WHERE idFajla = @p2", r["nazivFajla"], r["verzija"], r["idFajla"]);
             t.AcceptChanges();
             return n;
         }

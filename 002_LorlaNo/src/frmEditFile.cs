@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace LorlaNo
 {
     /// <summary>
-    /// Search and edit files: lists the files whose name or version contains the search text and
-    /// saves the names, versions and types changed in the grid.
+    /// Search and edit files: lists the files whose name or version contains the search text, with
+    /// their type, and saves the names and versions changed in the grid.
     /// </summary>
     public partial class frmEditFile : Form
     {
@@ -15,7 +15,6 @@ namespace LorlaNo
         {
             InitializeComponent();
             mainForm = mf;
-            tip_fajlaTableAdapter.Fill(ruterDataSet.tip_fajla);
             fajlTableAdapter.FillBySearch(ruterDataSet.fajl, "");
         }
 

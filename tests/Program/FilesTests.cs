@@ -110,7 +110,7 @@ namespace Tests.Program
                 var f = Opened(gui, "frmEditFile", () => gui.Call("searchAndEditFilesToolStripMenuItem_Click", null, EventArgs.Empty));
                 var grid = F<DataGridView>(f, "dgvFiles");
                 gui.Ui(() => { F<TextBox>(f, "txtSearch").Text = "cfg"; F<Button>(f, "btnSearch").PerformClick(); });
-                Assert.Equal(new[] { "unit.cfg" }, gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["nazivFajla"].Value).ToArray()));
+                Assert.Equal(new[] { "unit.cfg Configuration" }, gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["nazivFajla"].Value + " " + r.Cells["NazivTipa"].Value).ToArray()));
                 gui.Ui(() => { grid.Rows[0].Cells["verzija"].Value = "8"; F<Button>(f, "btnSave").PerformClick(); f.Close(); });
                 Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM fajl WHERE nazivFajla = 'unit.cfg' AND verzija = '8'"));
             }
