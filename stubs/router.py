@@ -4,12 +4,13 @@ A request is STX(2), two opcode bytes, little-endian length, data, XOR checksum 
 An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a zero byte,
 little-endian length, data and the XOR of its data. The device state comes from the options.
 It also answers the network scan's enquiry on UDP 7477 (Broadcast.cs), see Enquiry.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] ..."""
+An upload (5,1 firmware, 5,2 configuration) gets ACK (6), then the file's bytes come raw.
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] [--files DIR] ..."""
 import argparse, os, socketserver, threading, time
 
 STARTED = time.time()
 
-OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data
+OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data (or it and a reader)
 
 
 def op(a, b):
@@ -47,6 +48,31 @@ def info(opts, fields):
     return "".join("%s=%s\n" % kv for kv in state.items()).encode()
 
 
+def upload(opts, fields, kind):
+    """Fields: credentials and the file's size. Answers ACK and a reader for the bytes that follow,
+    which keeps them as the file <kind> in the --files folder."""
+    size = int(login(opts, fields)[0])
+
+    def receive(rfile):
+        data = rfile.read(size)
+        if len(data) != size:
+            raise Error("File incomplete")
+        with open(os.path.join(opts.files, kind), "wb") as f:
+            f.write(data)
+        return ("Stored %d bytes of %s" % (size, kind)).encode()
+    return b"\x06", receive
+
+
+@op(5, 1)
+def firmware(opts, fields):
+    return upload(opts, fields, "firmware")
+
+
+@op(5, 2)
+def config(opts, fields):
+    return upload(opts, fields, "config")
+
+
 def block(data, marker=0x84):
     x = 0
     for c in data:
@@ -74,7 +100,11 @@ class Handler(socketserver.StreamRequestHandler):
                     raise Error("Bad checksum or end of frame")
                 if (head[0], head[1]) not in OPS:
                     raise Error("Unknown opcode")
-                out = block(OPS[(head[0], head[1])](self.server.opts, data.decode("latin-1").split("\r")))
+                out = OPS[(head[0], head[1])](self.server.opts, data.decode("latin-1").split("\r"))
+                if isinstance(out, tuple):  # the answer, and a reader of what follows the frame
+                    self.wfile.write(b"\x02" + block(out[0]) + b"\x03")
+                    out = out[1](self.rfile)
+                out = block(out)
             except Error as e:
                 out = block(str(e).encode(), 0x85)
             self.wfile.write(b"\x02" + out + b"\x03")
@@ -106,6 +136,7 @@ if __name__ == "__main__":
     p.add_argument("--netmask", default="255.0.0.0")
     p.add_argument("--dialup", default="internet,gprs,gprs,pap,ATZ,*99***1#,3,true,start",
                    help="provider,user,password,auth,init string,dial string,retries,enabled,start")
+    p.add_argument("--files", default=".", help="folder that keeps uploaded files")
     opts = p.parse_args()
     socketserver.ThreadingUDPServer.allow_reuse_address = True  # the scanning program binds *:7477 too
     udp = socketserver.ThreadingUDPServer((opts.bind, 7477), Enquiry)
