@@ -3,7 +3,7 @@
 A request is STX(2), two opcode bytes, little-endian length, data, XOR checksum of opcode..data, ETX(3).
 An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a zero byte,
 little-endian length, data and the XOR of its data. The device state comes from the options.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM]"""
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--commands FILE]"""
 import argparse, socketserver
 
 OPS = {}  # (opcode byte 1, opcode byte 2) -> handler(opts, fields) giving the answer's data
@@ -31,6 +31,17 @@ def login(opts, fields):
 def signal(opts, fields):
     login(opts, fields)
     return str(opts.signal).encode()
+
+
+@op(6, 1)
+def command(opts, fields):
+    """Runs nothing: records the command line (on stdout and in the --commands file) and answers."""
+    line = login(opts, fields)[0]
+    print("command: " + line, flush=True)
+    if opts.commands:
+        with open(opts.commands, "a") as f:
+            f.write(line + "\n")
+    return ("Executed: " + line).encode()
 
 
 def block(data, marker=0x84):
@@ -72,6 +83,7 @@ if __name__ == "__main__":
     p.add_argument("--user", default="admin")
     p.add_argument("--password", default="admin")
     p.add_argument("--signal", type=int, default=-65, help="signal level in dBm")
+    p.add_argument("--commands", help="file that records the commands run")
     opts = p.parse_args()
     socketserver.ThreadingTCPServer.allow_reuse_address = True
     server = socketserver.ThreadingTCPServer((opts.bind, 7878), Handler)
