@@ -104,24 +104,13 @@ namespace LorlaNo
     }
     // Issue 9 (Files) fills UploadGroupFile.
     internal class UploadGroupFile : Form { public UploadGroupFile(TreeNode node) { } }
-    // Issue 9 (Files) fills UploadFilesGrupe (the upload); issue 10 its executeSpecificCommand.
+    // Issue 9 (Files) fills UploadFilesGrupe (the upload and the router field); issue 10's part is UploadFilesGrupe.Commands.cs.
     internal partial class UploadFilesGrupe
     {
         public UploadFilesGrupe(ruterDataSet.fajlRow file, string mode, ruterDataSet.ruterRow router, UploadFrm form) { }
-        public UploadFilesGrupe(ruterDataSet.ruterRow router) { }
+        ruterDataSet.ruterRow router;
         public void uploadFile() { }
-        public void executeSpecificCommand(string command) { }
     }
-
-    // ---- Operations ----
-    // Issue 10 (Operations) fills Operations.
-    internal class Operations : Form { public Operations(MainForm mf) { } }
-    // Issue 10 (Operations) fills AdvancedSearchOperations.
-    internal class AdvancedSearchOperations : Form { public AdvancedSearchOperations(MainForm mf) { } }
-    // Issue 10 (Operations) fills AddOperationToUnit.
-    internal class AddOperationToUnit : Form { public AddOperationToUnit(int idRutera, string hostCaption, string ipAddress, MainForm mf) { } }
-    // Issue 10 (Operations) fills AddOperationToGroup.
-    internal class AddOperationToGroup : Form { public AddOperationToGroup(MainForm mf, TreeNode node) { } }
 
     // ---- Issue 11 ----
     // Issue 11 fills AboutBox.
