@@ -109,7 +109,7 @@ namespace Tests.Program
                 var grid = selectUnit(gui, "edge");
                 dialog(gui, () => new AddOperationToUnit((int)id, "edge", "127.0.10.2", gui.Form), f => ctl<TextBox>(f, "txtOptions").Text = "-f");
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 1));
-                Assert.Equal(new object[] { reboot, "-f" }, gui.Ui(() => new[] { grid["idKomande", 0].Value, grid["extraOptions", 0].Value }));
+                Assert.Equal(new object[] { reboot, "Reboot", "-f" }, gui.Ui(() => new[] { grid["idKomande", 0].Value, grid["idKomande", 0].FormattedValue, grid["extraOptions", 0].Value }));
                 click(gui, grid, "btnRemove");
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 0));
                 Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM ruter_komanda"));
