@@ -4,8 +4,8 @@ A request is STX(2), two opcode bytes, little-endian length, data, XOR checksum 
 An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a zero byte,
 little-endian length, data and the XOR of its data. The device state comes from the options.
 It also answers the network scan's enquiry on UDP 7477 (Broadcast.cs), see Enquiry.
-An upload (5,1 firmware, 5,2 configuration) gets ACK (6), then the file's bytes come raw.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] [--files DIR] ..."""
+An upload (5,1 firmware, 5,2 configuration) gets ACK (6), then the file's bytes come raw; a command (6,1) is recorded and answered.
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] [--files DIR] [--commands FILE] ..."""
 import argparse, os, socketserver, threading, time
 
 STARTED = time.time()
@@ -73,6 +73,17 @@ def config(opts, fields):
     return upload(opts, fields, "config")
 
 
+@op(6, 1)
+def command(opts, fields):
+    """Runs nothing: records the command line (on stdout and in the --commands file) and answers."""
+    line = login(opts, fields)[0]
+    print("command: " + line, flush=True)
+    if opts.commands:
+        with open(opts.commands, "a") as f:
+            f.write(line + "\n")
+    return ("Executed: " + line).encode()
+
+
 def block(data, marker=0x84):
     x = 0
     for c in data:
@@ -137,6 +148,7 @@ if __name__ == "__main__":
     p.add_argument("--dialup", default="internet,gprs,gprs,pap,ATZ,*99***1#,3,true,start",
                    help="provider,user,password,auth,init string,dial string,retries,enabled,start")
     p.add_argument("--files", default=".", help="folder that keeps uploaded files")
+    p.add_argument("--commands", help="file that records the commands run")
     opts = p.parse_args()
     socketserver.ThreadingUDPServer.allow_reuse_address = True  # the scanning program binds *:7477 too
     udp = socketserver.ThreadingUDPServer((opts.bind, 7477), Enquiry)
