@@ -14,6 +14,9 @@ namespace Tests.Program
     /// </summary>
     static class Dialogs
     {
+        // Mono's file dialogs open on the desktop folder and stop on a message box where it is missing.
+        static Dialogs() => System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+
         public static Task Start(this Gui gui, string method) => Task.Run(() => gui.Call(method, null, EventArgs.Empty));
 
         /// <summary>The open window of type T (with the given title, if any), waited for up to 10 s.</summary>
