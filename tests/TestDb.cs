@@ -62,6 +62,9 @@ namespace Tests
             Exec("INSERT INTO grupa_monitoring_ruter VALUES (1, @p0, @p1, @p2)", idRutera, idTipaAkcije, idAkcije);
         }
 
+        /// <summary>The check's last_info result and message, as "1 Reply from ...".</summary>
+        public string LastResult(long idAkcije) => Scalar("SELECT rezultatTesta FROM last_info WHERE idAkcije = @p0", idAkcije) + " " + Scalar("SELECT poruka FROM last_info WHERE idAkcije = @p0", idAkcije);
+
         /// <summary>Polls until the query gives a non-zero count or the time runs out.</summary>
         public bool WaitFor(string sql, int ms = 10000)
         {

@@ -29,51 +29,39 @@ namespace LorlaNo
                 grupa_monitoring.Columns["idGrupe"], grupa_monitoring.Columns["idParnet"]));
         }
 
-        /// <summary>A table of the given columns: INTEGER ones are long, those marked $ are text.</summary>
-        public class Table : DataTable
+        public class grupa_monitoringDataTable : TypedTable<grupa_monitoringRow>
         {
-            public Table(string name, string columns) : base(name)
-            {
-                foreach (string c in columns.Split(' '))
-                    Columns.Add(c.TrimStart('$'), c[0] == '$' ? typeof(string) : typeof(long));
-            }
-        }
-
-        public class grupa_monitoringDataTable : Table
-        {
-            public grupa_monitoringDataTable() : base("grupa_monitoring", "idGrupe idParnet $nazivGrupe $opisGrupe") { }
-            protected override Type GetRowType() => typeof(grupa_monitoringRow);
+            public grupa_monitoringDataTable() : base("grupa_monitoring", "idGrupe# idParnet# nazivGrupe opisGrupe") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder rb) => new grupa_monitoringRow(rb);
         }
-        public class ruterDataTable : Table
+        public class ruterDataTable : TypedTable<ruterRow>
         {
-            public ruterDataTable() : base("ruter", "idRutera $ipAdresa $username $password $naziv_rutera idGrupe") { }
-            protected override Type GetRowType() => typeof(ruterRow);
+            public ruterDataTable() : base("ruter", "idRutera# ipAdresa username password naziv_rutera idGrupe#") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder rb) => new ruterRow(rb);
         }
-        public class checksDataTable : Table
+        public class checksDataTable : TypedTable<DataRow>
         {
-            public checksDataTable() : base("checks", "idGrupe idRutera $naziv_rutera idTipaAkcije $nazivAkcije idAkcije") { }
+            public checksDataTable() : base("checks", "idGrupe# idRutera# naziv_rutera idTipaAkcije# nazivAkcije idAkcije#") { }
         }
-        public class pingDataTable : Table
+        public class pingDataTable : TypedTable<DataRow>
         {
-            public pingDataTable() : base("ping", "idAkcije idTipaAkcije idRutera brojPaketa velicinaPaketa timeout uslov_responseTime periodProvere enabled") { }
+            public pingDataTable() : base("ping", "idAkcije# idTipaAkcije# idRutera# brojPaketa# velicinaPaketa# timeout# uslov_responseTime# periodProvere# enabled#") { }
         }
-        public class arpDataTable : Table
+        public class arpDataTable : TypedTable<DataRow>
         {
-            public arpDataTable() : base("arp", "idAkcije idTipaAkcije idRutera periodProvere enabled") { }
+            public arpDataTable() : base("arp", "idAkcije# idTipaAkcije# idRutera# periodProvere# enabled#") { }
         }
-        public class snmpDataTable : Table
+        public class snmpDataTable : TypedTable<DataRow>
         {
-            public snmpDataTable() : base("snmp", "idAkcije idTipaAkcije idRutera $commString $ojd $tipRezultata timeout brojPokusaja $uslovZaProlaz vrednostZaProlaz periodProvere enabled port $poredjenje") { }
+            public snmpDataTable() : base("snmp", "idAkcije# idTipaAkcije# idRutera# commString ojd tipRezultata timeout# brojPokusaja# uslovZaProlaz vrednostZaProlaz# periodProvere# enabled# port# poredjenje") { }
         }
-        public class signalDataTable : Table
+        public class signalDataTable : TypedTable<DataRow>
         {
-            public signalDataTable() : base("signal", "idAkcije idTipaAkcije idRutera timeout minimum periodProvere enabled") { }
+            public signalDataTable() : base("signal", "idAkcije# idTipaAkcije# idRutera# timeout# minimum# periodProvere# enabled#") { }
         }
-        public class grupa_monitoring_ruterDataTable : Table
+        public class grupa_monitoring_ruterDataTable : TypedTable<DataRow>
         {
-            public grupa_monitoring_ruterDataTable() : base("grupa_monitoring_ruter", "idGrupe idRutera idTipaAkcije idAkcije") { }
+            public grupa_monitoring_ruterDataTable() : base("grupa_monitoring_ruter", "idGrupe# idRutera# idTipaAkcije# idAkcije#") { }
         }
 
         public class grupa_monitoringRow : DataRow

@@ -17,8 +17,6 @@ namespace Tests.Service
             return id;
         }
 
-        private static string row(TestDb db, long id) => db.Scalar("SELECT rezultatTesta FROM last_info WHERE idAkcije = @p0", id) + " " + db.Scalar("SELECT poruka FROM last_info WHERE idAkcije = @p0", id);
-
         [Fact]
         public void LevelAtOrAboveTheMinimumPasses_BelowFails()
         {
@@ -30,8 +28,8 @@ namespace Tests.Service
                 var svc = ServiceRunner.Start();
                 Assert.True(db.WaitFor("SELECT count(*) = 2 FROM stats WHERE total >= 2"));
                 ServiceRunner.Stop(svc);
-                Assert.Equal("1 Ip Address: 127.0.3.1, signal strength: -60 dBm", row(db, ok));
-                Assert.Equal("0 Ip Address: 127.0.3.1, signal strength is below the threshold : -60 dBm", row(db, low));
+                Assert.Equal("1 Ip Address: 127.0.3.1, signal strength: -60 dBm", db.LastResult(ok));
+                Assert.Equal("0 Ip Address: 127.0.3.1, signal strength is below the threshold : -60 dBm", db.LastResult(low));
                 Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 1 AND idAkcije = @p0", ok));
                 Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 0 AND idAkcije = @p0", low));
             }
@@ -47,7 +45,7 @@ namespace Tests.Service
                 var svc = ServiceRunner.Start();
                 Assert.True(db.WaitFor("SELECT count(*) FROM stats WHERE total >= 1"));
                 ServiceRunner.Stop(svc);
-                Assert.Equal("0 Signal strength check failed for: 127.0.3.1", row(db, id));
+                Assert.Equal("0 Signal strength check failed for: 127.0.3.1", db.LastResult(id));
             }
         }
     }

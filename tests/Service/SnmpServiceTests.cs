@@ -26,8 +26,6 @@ namespace Tests.Service
             return id;
         }
 
-        private static string row(TestDb db, long id) => db.Scalar("SELECT rezultatTesta FROM last_info WHERE idAkcije = @p0", id) + " " + db.Scalar("SELECT poruka FROM last_info WHERE idAkcije = @p0", id);
-
         [Fact]
         public void NumberAndStringChecksPass()
         {
@@ -39,8 +37,8 @@ namespace Tests.Service
                 var svc = ServiceRunner.Start();
                 Assert.True(db.WaitFor("SELECT count(*) FROM stats WHERE total >= 2 AND idAkcije = " + s) && db.WaitFor("SELECT count(*) FROM stats WHERE total >= 2 AND idAkcije = " + n));
                 ServiceRunner.Stop(svc);
-                Assert.StartsWith("1 Datatype: 67, Length: ", row(db, n));
-                Assert.Equal("1 Datatype: 4, Length: 16, Value: Lorvo test agent", row(db, s));
+                Assert.StartsWith("1 Datatype: 67, Length: ", db.LastResult(n));
+                Assert.Equal("1 Datatype: 4, Length: 16, Value: Lorvo test agent", db.LastResult(s));
                 Assert.Equal(2, db.Count("SELECT count(*) FROM stats WHERE total = success_count"));
                 Assert.Equal(2, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 1"));
             }
@@ -64,9 +62,9 @@ namespace Tests.Service
                 var svc = ServiceRunner.Start();
                 Assert.True(db.WaitFor("SELECT count(*) = 8 FROM stats WHERE total >= 1"));
                 ServiceRunner.Stop(svc);
-                foreach (var c in checks) Assert.StartsWith(c.ok + " Datatype: ", row(db, c.id));
-                Assert.Equal("0 Datatype: 4, Length: 16, Value: Lorvo test agent. Wrong result type.", row(db, wrongNumber));
-                Assert.Matches(@"^0 Datatype: 67, Length: \d, Value: \d+\. Wrong result type\.$", row(db, wrongString));
+                foreach (var c in checks) Assert.StartsWith(c.ok + " Datatype: ", db.LastResult(c.id));
+                Assert.Equal("0 Datatype: 4, Length: 16, Value: Lorvo test agent. Wrong result type.", db.LastResult(wrongNumber));
+                Assert.Matches(@"^0 Datatype: 67, Length: \d, Value: \d+\. Wrong result type\.$", db.LastResult(wrongString));
             }
         }
 
@@ -86,7 +84,7 @@ namespace Tests.Service
                 // Three unanswered attempts of 300 ms each come before the failure row.
                 Assert.True((System.DateTime.Now - stopped).TotalMilliseconds >= 900);
                 ServiceRunner.Stop(svc);
-                Assert.Equal("0 No response from 127.0.3.1", row(db, id));
+                Assert.Equal("0 No response from 127.0.3.1", db.LastResult(id));
                 Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 0"));
             }
         }
