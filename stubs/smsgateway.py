@@ -1,20 +1,16 @@
 #!/usr/bin/env python3
 """Stand-in for the SMS gateway (a GSM modem box this machine lacks), speaking the TCP protocol of
 002's SMSGatewayCommunicator: one frame per connection, ended by '('. "number;text(" sends an SMS,
-answered OK (NOK for a bad number or an empty text); "p<number>(" places a call, answered BUSY (NOK
-for a bad number). It prints each SMS and call it gets, then closes the connection.
+answered OK (NOK for a bad number, an empty text or any other frame). It prints each SMS it gets,
+then closes the connection.
 Usage: smsgateway.py [-l HOST:PORT]"""
 import argparse, re, socketserver
 
 def answer(frame):
-    if ";" in frame:
-        number, text = frame.split(";", 1)
-        ok = bool(re.fullmatch(r"\+?\d+", number) and text)
-        print("SMS to %s: %s" % (number, text) if ok else "bad SMS frame: %r" % frame, flush=True)
-        return "OK" if ok else "NOK"
-    ok = bool(re.fullmatch(r"p\+?\d+", frame))
-    print("call to %s" % frame[1:] if ok else "bad frame: %r" % frame, flush=True)
-    return "BUSY" if ok else "NOK"
+    number, _, text = frame.partition(";")
+    ok = bool(re.fullmatch(r"\+?\d+", number) and text)
+    print("SMS to %s: %s" % (number, text) if ok else "bad SMS frame: %r" % frame, flush=True)
+    return "OK" if ok else "NOK"
 
 class Gateway(socketserver.BaseRequestHandler):
     def handle(self):

@@ -23,11 +23,18 @@ namespace LorlaNo
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            ruter_komandaTableAdapter rk = new ruter_komandaTableAdapter();
-            foreach (GroupNode g in MainForm.GetAllGroups(node))
-                rk.InsertByGroup(g.idGrupe, (long)cmbOperation.SelectedValue, txtOptions.Text);
-            mf.refreshRuterKomandaTableAdapter();
-            Close();
+            try
+            {
+                ruter_komandaTableAdapter rk = new ruter_komandaTableAdapter();
+                foreach (GroupNode g in MainForm.GetAllGroups(node))
+                    rk.InsertByGroup(g.idGrupe, (long)cmbOperation.SelectedValue, txtOptions.Text);
+                mf.refreshRuterKomandaTableAdapter();
+                Close();
+            }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }

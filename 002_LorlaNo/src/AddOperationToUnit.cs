@@ -23,9 +23,16 @@ namespace LorlaNo
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            new ruter_komandaTableAdapter().Insert(idRutera, (long)cmbOperation.SelectedValue, txtOptions.Text);
-            mf.refreshRuterKomandaTableAdapter();
-            Close();
+            try
+            {
+                new ruter_komandaTableAdapter().Insert(idRutera, (long)cmbOperation.SelectedValue, txtOptions.Text);
+                mf.refreshRuterKomandaTableAdapter();
+                Close();
+            }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ namespace LorlaNo
     {
         private void InitializeComponent()
         {
+            this.ClientSize = new System.Drawing.Size(497, 331);
             this.ruterDataSet = new LorlaNo.ruterDataSet();
             this.komandaTableAdapter = new LorlaNo.ruterDataSetTableAdapters.komandaTableAdapter();
             this.label1 = new System.Windows.Forms.Label { Text = "Name or command:", Location = new System.Drawing.Point(12, 15), AutoSize = true };
@@ -26,7 +27,6 @@ namespace LorlaNo
             this.Controls.AddRange(new System.Windows.Forms.Control[] { label1, txtSearch, btnSearch, dgvOperations, btnSave, btnClose });
             this.AcceptButton = btnSearch;
             this.CancelButton = btnClose;
-            this.ClientSize = new System.Drawing.Size(497, 331);
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Search and edit operations";
         }

@@ -6,8 +6,9 @@ using LorlaNo.ruterDataSetTableAdapters;
 namespace LorlaNo
 {
     /// <summary>
-    /// Adds one alarm of a kind (1 e-mail, 2 SMS, 3 balloon, 4 event log) and links it to the
-    /// checks ticked in a copy of the main tree, where each unit lists its checks.
+    /// Adds alarms of a kind (1 e-mail, 2 SMS, 3 balloon, 4 event log) for the checks ticked in a
+    /// copy of the main tree, where each unit lists its checks: one alarm of the entered details per
+    /// unit, linked to that unit's ticked checks, as the refresh names the unit that holds an alarm.
     /// </summary>
     public partial class AlarmFormDialog : Form
     {
@@ -46,18 +47,22 @@ namespace LorlaNo
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            linkChecked(tvUnits.Nodes, details.Save(0));
+            linkChecked(tvUnits.Nodes);
             DialogResult = DialogResult.OK;
         }
 
-        private void linkChecked(TreeNodeCollection nodes, long idAlarma)
+        private void linkChecked(TreeNodeCollection nodes)
         {
+            long idAlarma = 0;   // a unit's checks are siblings: the first ticked one stores the unit's alarm
             foreach (TreeNode node in nodes)
             {
                 DataRow r = node.Tag as DataRow;
                 if (node.Checked && r != null)
+                {
+                    if (idAlarma == 0) idAlarma = details.Save(0);
                     new alarm_akcijaTableAdapter().Insert((long)r["idTipaAkcije"], (long)r["idAkcije"], details.Kind, idAlarma);
-                linkChecked(node.Nodes, idAlarma);
+                }
+                linkChecked(node.Nodes);
             }
         }
     }

@@ -102,6 +102,7 @@ namespace LorlaNo
             this.dgvAlarms.Size = new System.Drawing.Size(775, 252);
             this.dgvAlarms.TabIndex = 13;
             this.dgvAlarms.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAlarms_CellContentClick);
+            this.dgvAlarms.CellFormatting += LorlaNo.MainForm.ComboText;
             // 
             // txtIpAddress
             // 

@@ -418,13 +418,13 @@ namespace LorlaNo
                 {
                     temp = tview.Nodes[i];                    
                     ((NodeObject)temp.Tag).Status = true;//oznaci cvor kao uspesno izvrsen
-                    temp.BackColor = System.Drawing.Color.White;     
+                    paint(temp, System.Drawing.Color.White);
                     for (int j = 0; j < temp.Nodes.Count; j++)
                     {                        
                         if (visitChildNodes(temp.Nodes[j]))
                         {
                             ((NodeObject)temp.Tag).Status = false;//oznaci cvor kao neuspesno izvrsen
-                            temp.BackColor = System.Drawing.Color.LightPink;
+                            paint(temp, System.Drawing.Color.LightPink);
                         }
                     }                    
                 }
@@ -432,23 +432,33 @@ namespace LorlaNo
             thread.Start();
         }
 
+        /// <summary>
+        /// Colours a node on the window's thread, which Mono does not do itself for the refresh's
+        /// worker thread; a window closed meanwhile has nothing to colour.
+        /// </summary>
+        private void paint(System.Windows.Forms.TreeNode node, System.Drawing.Color color)
+        {
+            try { groupsTree.Invoke((System.Windows.Forms.MethodInvoker)(() => node.BackColor = color)); }
+            catch (System.InvalidOperationException) { }
+        }
+
         bool visitChildNodes(System.Windows.Forms.TreeNode node)
         {
             bool hasError = false;
-            node.BackColor = System.Drawing.Color.White;
+            paint(node, System.Drawing.Color.White);
             if (node.Tag is HostNode)    
             {
                 if (this.checkStatus(node))//hostnode, test mora da nije prosao
                 {
                     ((NodeObject)node.Tag).Status = false;//oznaci cvor kao neuspesno izvrsen
-                    node.BackColor = System.Drawing.Color.FromArgb(255, 190, 190);//oboji cvor
+                    paint(node, System.Drawing.Color.FromArgb(255, 190, 190));//oboji cvor
                     hasError = true;
                 }
                 else 
                     if (((NodeObject)node.Tag).Status == false)//cvor je bio u gresci, a sad je u redu, dodeli mu status da nije bio u gresci i uklonu bojicu 
                     {
                         ((NodeObject)node.Tag).Status = true;//oznaci cvor kao uspesno izvrsen                        
-                        node.BackColor = System.Drawing.Color.White;//oboji cvor
+                        paint(node, System.Drawing.Color.White);//oboji cvor
                     }
 
             //AKTIVIRANJE ALARMA
@@ -505,7 +515,7 @@ namespace LorlaNo
                     if (visitChildNodes(node.Nodes[i]))
                     {
                         ((NodeObject)node.Tag).Status = false;//oznaci cvor kao neuspesno izvrsen
-                        node.BackColor = System.Drawing.Color.FromArgb(255, 190, 190);//oboji cvor
+                        paint(node, System.Drawing.Color.FromArgb(255, 190, 190));//oboji cvor
                         hasError = true;
                     }
                 }

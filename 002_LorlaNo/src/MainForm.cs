@@ -397,6 +397,7 @@ namespace LorlaNo
                   rptmp.IDRutera = row.idRutera;
                   rptmp.IPAddress = row.ipAddress;
                   rptmp.KernelVersion = row.kernelVersion;
+                  rptmp.KernelRelease = row.kernelRevision;
                   rptmp.MACAddress = row.macAddress;
                   rptmp.Model = row.model;
                   rptmp.OperatorInfo = row._operator;

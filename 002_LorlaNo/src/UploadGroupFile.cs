@@ -30,17 +30,24 @@ namespace LorlaNo
 
         private void btnUpload_Click(object sender, EventArgs e)
         {
-            ruterDataSet.fajlRow fr = (ruterDataSet.fajlRow)((DataRowView)cmbFile.SelectedItem).Row;
-            // As for one unit: a type whose name contains "firmware" goes as firmware.
-            string mode = cmbType.Text.IndexOf("firmware", StringComparison.InvariantCultureIgnoreCase) != -1 ? "firmware" : "config";
-            ruterDataSet.ruterDataTable units = ruterTableAdapter.GetDataByGroup(group.idGrupe);
-            UploadFrm frm = new UploadFrm(units.Rows.Count);
-            foreach (ruterDataSet.ruterRow r in units)
-                frm.addRow(new FirmwareReport((int)r.idRutera, r.naziv_rutera, group.nazivGrupe, r.ipAdresa, fr.verzija));
-            foreach (ruterDataSet.ruterRow r in units)
-                new Thread(new UploadFilesGrupe(fr, mode, r, frm).uploadFile).Start();
-            frm.ShowDialog();
-            DialogResult = DialogResult.OK;
+            try
+            {
+                ruterDataSet.fajlRow fr = (ruterDataSet.fajlRow)((DataRowView)cmbFile.SelectedItem).Row;
+                // As for one unit: a type whose name contains "firmware" goes as firmware.
+                string mode = cmbType.Text.IndexOf("firmware", StringComparison.InvariantCultureIgnoreCase) != -1 ? "firmware" : "config";
+                ruterDataSet.ruterDataTable units = ruterTableAdapter.GetDataByGroup(group.idGrupe);
+                UploadFrm frm = new UploadFrm(units.Rows.Count);
+                foreach (ruterDataSet.ruterRow r in units)
+                    frm.addRow(new FirmwareReport((int)r.idRutera, r.naziv_rutera, group.nazivGrupe, r.ipAdresa, fr.verzija));
+                foreach (ruterDataSet.ruterRow r in units)
+                    new Thread(new UploadFilesGrupe(fr, mode, r, frm).uploadFile).Start();
+                frm.ShowDialog();
+                DialogResult = DialogResult.OK;
+            }
+            catch (Exception exp)
+            {
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }

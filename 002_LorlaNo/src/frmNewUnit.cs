@@ -50,13 +50,13 @@ namespace LorlaNo
         }
 
         /// <summary>
-        /// Called by GuiThreads from its worker thread.
+        /// Called by GuiThreads from its worker thread; a dialog closed since Save has nothing to clear.
         /// </summary>
         public void clearToolstripLabel()
         {
             if (InvokeRequired)
             {
-                Invoke(new MethodInvoker(clearToolstripLabel));
+                if (IsHandleCreated) Invoke(new MethodInvoker(clearToolstripLabel));
                 return;
             }
             toolStripStatusLabel1.Text = "";

@@ -21,60 +21,78 @@ namespace Tests.Program
 
         static void Set(Form f, string box, string text) => F<TextBox>(F<AlarmDetails>(f, "details"), box).Text = text;
 
-        /// <summary>Shows the dialog without blocking, sets its fields and clicks OK.</summary>
-        static DialogResult Ok(Form f, params string[] boxTexts)
+        /// <summary>Sets the dialog's fields and clicks its OK, on the UI thread, and waits until it closes.</summary>
+        static void Ok(Gui gui, Form f, params string[] boxTexts)
         {
-            f.Show();
-            for (int i = 0; i < boxTexts.Length; i += 2) Set(f, boxTexts[i], boxTexts[i + 1]);
-            F<Button>(f, "btnOK").PerformClick();
-            f.Close();
-            return f.DialogResult;
+            gui.Ui(() =>
+            {
+                for (int i = 0; i < boxTexts.Length; i += 2) Set(f, boxTexts[i], boxTexts[i + 1]);
+                F<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.True(gui.WaitFor(() => !f.Visible));
         }
 
-        /// <summary>A unit with one ping check (not run: only the tests' DBQueue writes its results).</summary>
-        static long Ping(TestDb db, out long unit)
+        /// <summary>A unit with one ping check (not run: only the tests write its state changes).</summary>
+        static long Ping(TestDb db, out long unit, string name = "unit", string ip = "127.0.8.1")
         {
-            unit = db.AddRouter("127.0.8.1");
+            unit = db.AddRouter(ip);
+            db.Exec("UPDATE ruter SET naziv_rutera = @p0 WHERE idRutera = @p1", name, unit);
             db.Exec("INSERT INTO ping (idRutera, periodProvere, enabled) VALUES (@p0, 60000, 0)", unit);
             long ping = db.Count("SELECT max(idAkcije) FROM ping");
             db.Link(unit, 1, ping);
             return ping;
         }
 
-        [Fact]
-        public void AlarmForTheTickedUnitsOfTheTreeIsStoredAndLinkedToTheirChecks()
+        /// <summary>Selects the unit's check in the main window's checks grid.</summary>
+        static void SelectCheck(Gui gui)
         {
-            long ping = 0, unit;
-            using (var gui = new Gui(db => ping = Ping(db, out unit)))
+            var tree = gui.Get<TreeView>("groupsTree");
+            gui.Ui(() => tree.SelectedNode = tree.Nodes[0].Nodes[0]);
+            var grid = gui.Get<DataGridView>("ruteriDataGridView");
+            Assert.True(gui.WaitFor(() => grid.Rows.Count == 1));
+            gui.Ui(() => grid.Rows[0].Selected = true);
+        }
+
+        static string EventLog(string folder) => Directory.Exists(folder) ?
+            string.Concat(Directory.GetFiles(folder, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)) : "";
+
+        [Fact]
+        public void AlarmForTheTickedUnitsIsOnePerUnitLinkedToItsChecks_AndNamesEachUnitsOwnChange()
+        {
+            long edge = 0, spare = 0, edgeUnit = 0, spareUnit = 0;
+            using (var gui = new Gui(db => { edge = Ping(db, out edgeUnit, "edge"); spare = Ping(db, out spareUnit, "spare", "127.0.8.2"); }))
             {
-                var tree = gui.Get<TreeView>("groupsTree");
-                var dr = gui.Ui(() =>
-                {
-                    var f = new AlarmFormDialog(tree, (int)Type_checks.erroLogCheck);
-                    F<TreeView>(f, "tvUnits").Nodes[0].Checked = true;   // the group, so its unit and the unit's check
-                    return Ok(f, "txtSuccess", "Up again", "txtFailure", "Went down");
-                });
-                Assert.Equal(DialogResult.OK, dr);
-                Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM alarm_akcija aa JOIN event_alarm e ON e.idAlarma = aa.idAlarma " +
-                    "WHERE aa.idTipaAkcije = 1 AND aa.idAkcije = @p0 AND aa.idTipaAlarma = 4 AND e.failureMessage = 'Went down'", ping));
+                string eventLog = Path.Combine(gui.Db.Folder, "eventlog");
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + eventLog);
+                var f = gui.Menu<AlarmFormDialog>("toolStripMenuItem7");   // Alarms > Add alarm > System event log
+                gui.Ui(() => F<TreeView>(f, "tvUnits").Nodes[0].Checked = true);   // the group, so its units and their checks
+                Ok(gui, f, "txtSuccess", "Up again", "txtFailure", "Went down");
+                Assert.Equal("1 1,2 2", gui.Db.Scalar("SELECT group_concat(aa.idAkcije || ' ' || aa.idAlarma) FROM alarm_akcija aa " +
+                    "JOIN event_alarm e ON e.idAlarma = aa.idAlarma WHERE aa.idTipaAlarma = 4 AND e.failureMessage = 'Went down'"));
+                // The service's state changes queue both units' alarms: edge went down, spare came up.
+                gui.Db.Exec("INSERT INTO state_changed (idGrupe, idRutera, idTipaAkcije, idAkcije, rezultatTesta) VALUES (1, @p0, 1, @p1, 0), (1, @p2, 1, @p3, 1)",
+                    edgeUnit, edge, spareUnit, spare);
+                Assert.True(gui.WaitFor(() => EventLog(eventLog).Contains("Up again\r\nspare changed state to ON for PING check.")), EventLog(eventLog));
+                Assert.Contains("Went down\r\nedge changed state to OFF for PING check.", EventLog(eventLog));
+                Assert.True(gui.WaitFor(() => gui.Db.Count("SELECT count(*) FROM za_alarm") == 0));
             }
         }
 
         [Fact]
-        public void AlarmOfOneCheckIsStoredAndLinkedToIt()
+        public void AlarmOfTheGridsCheckIsStoredAndLinkedToIt()
         {
             long ping = 0, unit;
             using (var gui = new Gui(db => ping = Ping(db, out unit)))
             {
-                var dr = gui.Ui(() => Ok(new AlarmCheck(1, ping, 2), "txtGatewayIp", "127.0.8.1", "txtNumber", "0641234567"));
-                Assert.Equal(DialogResult.OK, dr);
+                SelectCheck(gui);
+                Ok(gui, gui.Menu<AlarmCheck>("toolStripMenuItem3"), "txtGatewayIp", "127.0.8.1", "txtNumber", "0641234567");   // Add alarm > SMS notification
                 Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM alarm_akcija aa JOIN sms_alarm s ON s.idAlarma = aa.idAlarma " +
                     "WHERE aa.idTipaAkcije = 1 AND aa.idAkcije = @p0 AND aa.idTipaAlarma = 2 AND s.smsDestination = '0641234567'", ping));
             }
         }
 
         [Fact]
-        public void SearchedAlarmIsEditedThenDeletedAndTheUnitsAlarmsReload()
+        public void EditAlarmsOfTheGridsUnitShowsNames_ItsEditButtonEdits_AndDeleteDeletes()
         {
             long ping = 0, unit = 0;
             using (var gui = new Gui(db =>
@@ -84,30 +102,25 @@ namespace Tests.Program
                 db.Exec("INSERT INTO alarm_akcija VALUES (1, @p0, 1, 7)", ping);
             }))
             {
-                var tree = gui.Get<TreeView>("groupsTree");
-                var reload = (EventHandler<AlarmChangedArgs>)Delegate.CreateDelegate(typeof(EventHandler<AlarmChangedArgs>), gui.Form,
-                    typeof(MainForm).GetMethod("editAlarms_AlarmChanged", BindingFlags.NonPublic | BindingFlags.Instance));
-                int rows = gui.Ui(() =>
-                {
-                    // As MainForm opens the search and as its Edit button opens one alarm.
-                    var search = new EditAlarms("127.0.8.1", "unit", 1);
-                    search.AlarmChanged += reload;
-                    search.Show();
-                    var grid = F<DataGridView>(search, "dgvAlarms");
-                    var edit = new EditSpecificAlarm(1, int.Parse(grid["idAlarma", 0].Value.ToString()), (int)unit);
-                    edit.AlarmChanged += reload;   // EditAlarms passes its subscribers on
-                    Assert.Equal("old.example", F<TextBox>(F<AlarmDetails>(edit, "details"), "txtSmtpAddress").Text);
-                    Ok(edit, "txtSmtpAddress", "new.example");
+                SelectCheck(gui);
+                var search = gui.Menu<EditAlarms>("editAlarmsToolStripMenuItem");
+                var grid = F<DataGridView>(search, "dgvAlarms");
+                Assert.Equal("Default group,unit,127.0.8.1,ICMP ping,E-mail", gui.Ui(() => string.Join(",",
+                    grid.Rows[0].Cells.Cast<DataGridViewCell>().Where(c => c is DataGridViewComboBoxCell).Select(c => c.FormattedValue))));
+                Action<string> click = column => gui.Ui(() => search.BeginInvoke((Action)(() =>
                     typeof(EditAlarms).GetMethod("dgvAlarms_CellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(search, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["brisanje"].Index, 0) });
-                    search.Close();
-                    return grid.Rows.Count;
-                });
-                var host = (HostNode)tree.Nodes[0].Nodes[0].Tag;
+                        .Invoke(search, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns[column].Index, 0) }))));
+                click("edit");
+                var edit = gui.Window<EditSpecificAlarm>();
+                Assert.Equal("old.example", gui.Ui(() => F<TextBox>(F<AlarmDetails>(edit, "details"), "txtSmtpAddress").Text));
+                Ok(gui, edit, "txtSmtpAddress", "new.example");
                 Assert.Equal("new.example", gui.Db.Scalar("SELECT smtpAddress FROM email_alarm WHERE idAlarma = 7"));
-                Assert.Equal("new.example", ((EmailAlarm)host.Alarms.Single()).SmtpAddress);
-                Assert.Equal(0, rows);
+                var tree = gui.Get<TreeView>("groupsTree");
+                Assert.Equal("new.example", gui.Ui(() => ((EmailAlarm)((HostNode)tree.Nodes[0].Nodes[0].Tag).Alarms.Single()).SmtpAddress));
+                click("brisanje");
+                Assert.True(gui.WaitFor(() => grid.Rows.Count == 0));
                 Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM alarm_akcija"));
+                gui.Click(search, "Close");
             }
         }
 

@@ -19,6 +19,17 @@ namespace Tests.Program
 
         public static Task Start(this Gui gui, string method) => Task.Run(() => gui.Call(method, null, EventArgs.Empty));
 
+        /// <summary>Clicks MainForm's menu item as a user does (its handler may wait on the window) and gives the window T it opens.</summary>
+        public static T Menu<T>(this Gui gui, string item) where T : Form
+        {
+            gui.Ui(() => gui.Form.BeginInvoke((Action)(() => gui.Get<ToolStripMenuItem>(item).PerformClick())));
+            return gui.Window<T>();
+        }
+
+        /// <summary>The buttons lie inside the window's client area, so a user reaches them.</summary>
+        public static void ButtonsInside(this Gui gui, Form f) =>
+            Xunit.Assert.Empty(gui.Ui(() => f.Controls.OfType<Button>().Where(b => !f.ClientRectangle.Contains(b.Bounds)).Select(b => b.Text + " at " + b.Bounds).ToList()));
+
         /// <summary>The open window of type T (with the given title, if any), waited for up to 10 s.</summary>
         public static T Window<T>(this Gui gui, string title = null) where T : Form
         {

@@ -63,6 +63,7 @@ namespace Tests.Program
         static string[][] uploadReport(Gui gui, Form report)
         {
             Assert.True(gui.WaitFor(() => F<Button>(report, "btnClose").Enabled, 20000));
+            gui.ButtonsInside(report);
             var cells = gui.Ui(() => F<DataGridView>(report, "dgvReport").Rows.Cast<DataGridViewRow>()
                 .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray()).ToArray());
             gui.Ui(() => F<Button>(report, "btnClose").PerformClick());
@@ -108,6 +109,7 @@ namespace Tests.Program
             using (var gui = new Gui(setup("alpha", "127.0.9.1")))
             {
                 var f = Opened(gui, "frmEditFile", () => gui.Call("searchAndEditFilesToolStripMenuItem_Click", null, EventArgs.Empty));
+                gui.ButtonsInside(f);
                 var grid = F<DataGridView>(f, "dgvFiles");
                 gui.Ui(() => { F<TextBox>(f, "txtSearch").Text = "cfg"; F<Button>(f, "btnSearch").PerformClick(); });
                 Assert.Equal(new[] { "unit.cfg Configuration" }, gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["nazivFajla"].Value + " " + r.Cells["NazivTipa"].Value).ToArray()));
@@ -186,6 +188,11 @@ namespace Tests.Program
                 select(gui, "Default group", 1);
                 var f = Opened(gui, "UploadGroupFile", () => gui.Call("uploadFileToolStripMenuItem_Click", null, EventArgs.Empty));
                 gui.Ui(() => F<ComboBox>(f, "cmbType").SelectedValue = 2L);
+                // Upload with no file chosen: an error box, and the dialog stays for a choice.
+                gui.Ui(() => { F<ComboBox>(f, "cmbFile").SelectedIndex = -1; f.BeginInvoke((Action)(() => F<Button>(f, "btnUpload").PerformClick())); });
+                Assert.NotEmpty(gui.Answer("Error", "OK"));
+                Assert.True(gui.Ui(() => f.Visible && !Application.OpenForms.OfType<UploadFrm>().Any()));
+                gui.Ui(() => F<ComboBox>(f, "cmbFile").SelectedIndex = 0);
                 var report = Opened(gui, "UploadFrm", () => F<Button>(f, "btnUpload").PerformClick());
                 var rows = uploadReport(gui, report);
                 Assert.Equal(new[] { "beta", "gamma" }, rows.Select(r => r[0]).OrderBy(s => s));

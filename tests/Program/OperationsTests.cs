@@ -31,9 +31,25 @@ namespace Tests.Program
 
         static T ctl<T>(Form f, string name) where T : Control => (T)f.Controls.Find(name, true)[0];
 
-        /// <summary>Opens the dialog as MainForm does (not modal here), fills it and clicks its OK button.</summary>
-        static void dialog(Gui gui, Func<Form> open, Action<Form> fill) =>
-            gui.Ui(() => { var f = open(); f.Show(gui.Form); fill(f); ctl<Button>(f, "btnOk").PerformClick(); });
+        /// <summary>Opens the dialog from MainForm's menu item (first trying Add with nothing chosen, if asked), fills it,
+        /// clicks its OK button and waits until it closes.</summary>
+        static void dialog<T>(Gui gui, string item, Action<Form> fill, bool nothingFirst = false) where T : Form
+        {
+            var f = gui.Menu<T>(item);
+            if (nothingFirst) nothingChosen(gui, f);
+            gui.Ui(() => { fill(f); ctl<Button>(f, "btnOk").PerformClick(); });
+            Assert.True(gui.WaitFor(() => !f.Visible));
+        }
+
+        /// <summary>Add with no operation chosen: an error box, the dialog stays open and nothing is stored.</summary>
+        static void nothingChosen(Gui gui, Form f)
+        {
+            gui.Ui(() => { ctl<ComboBox>(f, "cmbOperation").SelectedIndex = -1; f.BeginInvoke((Action)(() => ctl<Button>(f, "btnOk").PerformClick())); });
+            Assert.NotEmpty(gui.Answer("Error", "OK"));
+            Assert.True(gui.Ui(() => f.Visible));
+            Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM ruter_komanda"));
+            gui.Ui(() => ctl<ComboBox>(f, "cmbOperation").SelectedIndex = 0);
+        }
 
         static TreeNode node(Gui gui, string text) => gui.Ui(() => find(gui.Get<TreeView>("groupsTree").Nodes, text));
 
@@ -65,7 +81,7 @@ namespace Tests.Program
         {
             using (var gui = new Gui())
             {
-                dialog(gui, () => new Operations(gui.Form), f => { ctl<TextBox>(f, "txtName").Text = "Reboot"; ctl<TextBox>(f, "txtCommand").Text = "reboot"; });
+                dialog<Operations>(gui, "newOperationToolStripMenuItem", f => { ctl<TextBox>(f, "txtName").Text = "Reboot"; ctl<TextBox>(f, "txtCommand").Text = "reboot"; });
                 Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM komanda WHERE nazivKomande = 'Reboot' AND tekstKomande = 'reboot'"));
                 Assert.Equal(new[] { "Reboot" }, gui.Ui(() => komanda(gui).Select(r => r["nazivKomande"]).ToArray()));
             }
@@ -76,10 +92,10 @@ namespace Tests.Program
         {
             using (var gui = new Gui(db => { operation(db, "Reboot", "reboot"); operation(db, "Routes", "ip route"); operation(db, "Addresses", "ip addr"); }))
             {
+                var f = gui.Menu<AdvancedSearchOperations>("searchAndEditOperationsToolStripMenuItem");
+                gui.ButtonsInside(f);
                 var names = gui.Ui(() =>
                 {
-                    var f = new AdvancedSearchOperations(gui.Form);
-                    f.Show(gui.Form);
                     var grid = ctl<DataGridView>(f, "dgvOperations");
                     Func<string, string> search = s =>
                     {
@@ -107,7 +123,7 @@ namespace Tests.Program
             using (var gui = new Gui(db => { id = unit(db, "edge", "127.0.10.2", 1); reboot = operation(db, "Reboot", "reboot"); }))
             {
                 var grid = selectUnit(gui, "edge");
-                dialog(gui, () => new AddOperationToUnit((int)id, "edge", "127.0.10.2", gui.Form), f => ctl<TextBox>(f, "txtOptions").Text = "-f");
+                dialog<AddOperationToUnit>(gui, "addOperationToolStripMenuItem", f => ctl<TextBox>(f, "txtOptions").Text = "-f", true);
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 1));
                 Assert.Equal(new object[] { reboot, "Reboot", "-f" }, gui.Ui(() => new[] { grid["idKomande", 0].Value, grid["idKomande", 0].FormattedValue, grid["extraOptions", 0].Value }));
                 click(gui, grid, "btnRemove");
@@ -126,7 +142,8 @@ namespace Tests.Program
                 operation(db, "Reboot", "reboot");
             }))
             {
-                dialog(gui, () => new AddOperationToGroup(gui.Form, node(gui, "Branch")), f => ctl<TextBox>(f, "txtOptions").Text = "-f");
+                gui.Ui(() => gui.Get<TreeView>("groupsTree").SelectedNode = node(gui, "Branch"));
+                dialog<AddOperationToGroup>(gui, "addCommandToolStripMenuItem", f => ctl<TextBox>(f, "txtOptions").Text = "-f", true);
                 Assert.Equal("2 1 -f,3 1 -f", gui.Db.Scalar("SELECT group_concat(idRutera || ' ' || idKomande || ' ' || extraOptions) FROM (SELECT * FROM ruter_komanda ORDER BY idRutera)"));
             }
         }

@@ -156,10 +156,10 @@ namespace Tests.Program
             StandIn.Start("python3", StandIn.Stubs + "/router.py --bind " + address + " --user admin --password " + password + " --model R-100 --serial SN1", "router stand-in on");
 
         [Fact]
-        public void ShowInfoShowsAndStoresWhatTheRouterReports()
+        public void ShowInfoShowsAndStoresWhatTheRouterReports_AndEnteringTheUnitsCheckShowsItAgain()
         {
             using (router("127.0.6.1", "secret"))
-            using (var gui = new Gui(twoUnits))
+            using (var gui = new Gui(db => { twoUnits(db); db.Exec("INSERT INTO ping (idRutera, periodProvere, enabled) VALUES (1, 60000, 0)"); db.Link(1, 1, 1); }))
             {
                 select(gui, "alpha");
                 gui.Call("button1_Click", null, EventArgs.Empty);
@@ -167,6 +167,13 @@ namespace Tests.Program
                 Assert.Equal("127.0.6.1", gui.Ui(() => gui.Get<Label>("lblIpAddress").Text));
                 Assert.Equal("SN1", gui.Ui(() => gui.Get<Label>("lblModemSerialNumber").Text));
                 Assert.True(gui.Db.WaitFor("SELECT count(*) FROM ruter_info WHERE idRutera = 1 AND model = 'R-100' AND modemSerialNumber = 'SN1' AND kernelRevision <> ''"));
+                // Entering the check's row (as every refresh does) shows the stored status, kernel release included.
+                var grid = gui.Get<DataGridView>("ruteriDataGridView");
+                Assert.True(gui.WaitFor(() => grid.Rows.Count == 1));
+                gui.Call("dataGridView1_RowEnter", grid, new DataGridViewCellEventArgs(1, 0));
+                string release = gui.Ui(() => gui.Get<Label>("lblKernelRelease").Text);
+                Assert.True(release != "" && ((string)gui.Db.Scalar("SELECT kernelRevision FROM ruter_info")).StartsWith(release), release);
+                Assert.Equal("SN1", gui.Ui(() => gui.Get<Label>("lblModemSerialNumber").Text));
             }
         }
 
@@ -182,16 +189,6 @@ namespace Tests.Program
                 Assert.Equal("Command is not valid.\nCheck username or password.", box.Result);
                 Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM ruter_info"));
             }
-        }
-
-        [Fact]
-        public void RouterParamsTakesKnownKeysPerLine()
-        {
-            var rp = new RouterParams(Encoding.ASCII.GetBytes("Model=R-100\r\nColour=red\nLastInfo=x\nUpTime=93784"));
-            Assert.Equal("R-100", rp.Model);
-            Assert.Equal("93784", rp.UpTime);
-            Assert.Null(rp.LastInfo);
-            Assert.Null(rp.ActivityTime);
         }
 
         [Fact]

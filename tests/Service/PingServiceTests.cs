@@ -1,4 +1,7 @@
+using System.Data.SQLite;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Tests.Service
@@ -61,6 +64,41 @@ namespace Tests.Service
                 Assert.Equal("Reply time longer then specified", db.Scalar("SELECT poruka FROM last_info"));
                 Assert.Equal(0L, db.Scalar("SELECT success_count FROM stats"));
                 Assert.Equal(1, db.Count("SELECT count(*) FROM state_changed WHERE rezultatTesta = 0"));
+            }
+        }
+
+        [Fact]
+        public void EveryCheckStartsAndRecords_WhileAnotherConnectionHoldsWriteTransactions()
+        {
+            using (var db = new TestDb())
+            {
+                long[] pings = Enumerable.Range(0, 8).Select(i => addPing(db, 1000)).ToArray();
+                bool stop = false;
+                // Another writer's one-second transactions holding the lock that a commit takes, which
+                // readers and writers without a busy timeout meet as "database is locked" within 0.2 s.
+                var writer = new Thread(() =>
+                {
+                    using (var c = new SQLiteConnection(db.ConnectionString + ";BusyTimeout=30000"))
+                    {
+                        c.Open();
+                        for (; !stop; Thread.Sleep(300))
+                        {
+                            new SQLiteCommand("BEGIN EXCLUSIVE; DELETE FROM za_alarm", c).ExecuteNonQuery();
+                            Thread.Sleep(1000);
+                            new SQLiteCommand("COMMIT", c).ExecuteNonQuery();
+                        }
+                    }
+                });
+                writer.Start();
+                Thread.Sleep(200);
+                var svc = ServiceRunner.Start();
+                Thread.Sleep(4000);
+                stop = true;
+                writer.Join();
+                Assert.True(db.WaitFor("SELECT count(*) = 8 FROM stats WHERE total >= 2"), "" + db.Scalar("SELECT group_concat(total) FROM stats"));
+                ServiceRunner.Stop(svc);
+                Assert.Equal(8, db.Count("SELECT count(*) FROM state_changed WHERE poruka = 'StartMonitoring'"));
+                Assert.All(pings, id => Assert.StartsWith("1 Reply from: 127.0.0.1", db.LastResult(id)));
             }
         }
     }

@@ -397,7 +397,7 @@ namespace LorvoRio.DBBR
                         //upisivanje reda u tabelu
                         DataRow red = tabela___.NewRow();
                         red.ItemArray = dataRed;
-                        using (sr) return oo.popuniObjekat(red);
+                        return oo.popuniObjekat(red);
                         
                     }
                     return null;

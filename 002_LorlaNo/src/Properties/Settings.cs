@@ -13,7 +13,7 @@ namespace LorlaNo.Properties
         [ApplicationScopedSetting, DefaultSettingValue("Lorla")]
         public string made => (string)this["made"];
 
-        [ApplicationScopedSetting, SpecialSetting(SpecialSetting.ConnectionString), DefaultSettingValue(@"Data Source=|DataDirectory|\ruter.db")]
+        [ApplicationScopedSetting, SpecialSetting(SpecialSetting.ConnectionString), DefaultSettingValue(@"Data Source=|DataDirectory|\ruter.db;BusyTimeout=30000")]
         public string ruterConnectionString => (string)this["ruterConnectionString"];
 
         /// <summary>The device the Test menu reads the signal level from; the Settings window saves it per user.</summary>
