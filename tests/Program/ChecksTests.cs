@@ -37,15 +37,6 @@ namespace Tests.Program
 
         static void click(Gui gui, string item) => gui.Ui(() => gui.Get<ToolStripMenuItem>(item).PerformClick());
 
-        /// <summary>Clicks a menu item that opens a modal dialog and returns the dialog once it is shown.</summary>
-        static T dialog<T>(Gui gui, string item) where T : Form
-        {
-            gui.Form.BeginInvoke(new Action(() => click(gui, item)));
-            T f = null;
-            Assert.True(gui.WaitFor(() => (f = Application.OpenForms.OfType<T>().FirstOrDefault()) != null));
-            return f;
-        }
-
         static C field<C>(Form f, string name) => (C)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
 
         static void set(Gui gui, Form f, params string[] fieldValues) =>
@@ -65,7 +56,7 @@ namespace Tests.Program
             using (var gui = new Gui(alpha()))
             {
                 select(gui, "alpha", 0);
-                var f = dialog<AddCheck>(gui, "iCMPPingToolStripMenuItem");
+                var f = gui.Menu<AddCheck>("iCMPPingToolStripMenuItem");
                 set(gui, f, "txtResponse", "250", "txtPingPeriod", "300");
                 ok(gui, f);
                 Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM ping WHERE brojPaketa = 1 AND velicinaPaketa = 32 AND timeout = 1000 AND uslov_responseTime = 250 AND periodProvere = 300 AND enabled = 1"));
@@ -84,7 +75,7 @@ namespace Tests.Program
                 select(gui, "alpha", 0);
                 foreach (string limit in new[] { "1000", "-1" })
                 {
-                    var f = dialog<AddCheck>(gui, "iCMPPingToolStripMenuItem");
+                    var f = gui.Menu<AddCheck>("iCMPPingToolStripMenuItem");
                     set(gui, f, "txtResponse", limit, "txtPingPeriod", "300");
                     ok(gui, f);
                 }
@@ -112,7 +103,7 @@ namespace Tests.Program
             {
                 var grid = select(gui, "alpha", 1);
                 gui.Ui(() => grid.Rows[0].Selected = true);
-                var f = dialog<AddCheck>(gui, "editStripMenuItem");
+                var f = gui.Menu<AddCheck>("editStripMenuItem");
                 Assert.Equal("Edit check", gui.Ui(() => f.Text));
                 Assert.Equal("1000", gui.Ui(() => field<TextBox>(f, "txtResponse").Text));
                 set(gui, f, "txtResponse", "40");
@@ -188,13 +179,13 @@ namespace Tests.Program
             using (var gui = new Gui(alpha()))
             {
                 select(gui, "alpha", 0);
-                var f = dialog<AddCheck>(gui, "sNMPToolStripMenuItem");
+                var f = gui.Menu<AddCheck>("sNMPToolStripMenuItem");
                 set(gui, f, "txtOid", "1.3.6.1.2.1.1.5.0", "cmbResultType", "String", "cmbCondition", "contain", "txtCompare", "unit");
                 ok(gui, f);
-                f = dialog<AddCheck>(gui, "aRPPingToolStripMenuItem");
+                f = gui.Menu<AddCheck>("aRPPingToolStripMenuItem");
                 set(gui, f, "txtArpPeriod", "7000");
                 ok(gui, f);
-                f = dialog<AddCheck>(gui, "siganlLevelToolStripMenuItem");
+                f = gui.Menu<AddCheck>("siganlLevelToolStripMenuItem");
                 set(gui, f, "txtMinimum", "-85");
                 ok(gui, f);
                 Assert.Equal(1, gui.Db.Count(@"SELECT count(*) FROM snmp WHERE commString = 'public' AND ojd = '1.3.6.1.2.1.1.5.0' AND tipRezultata = 'String'
@@ -216,7 +207,7 @@ namespace Tests.Program
             }))
             {
                 select(gui, "Default group", 0);
-                ok(gui, dialog<AddCheck>(gui, "addCheckToolStripMenuItem"));
+                ok(gui, gui.Menu<AddCheck>("addCheckToolStripMenuItem"));
                 Assert.Equal(2, gui.Db.Count("SELECT count(*) FROM ping JOIN grupa_monitoring_ruter g USING (idAkcije, idRutera) JOIN ruter r USING (idRutera) WHERE g.idGrupe = r.idGrupe"));
             }
         }
@@ -227,7 +218,7 @@ namespace Tests.Program
             using (var gui = new Gui(alpha()))
             {
                 select(gui, "alpha", 0);
-                var f = dialog<AddCheck>(gui, "iCMPPingToolStripMenuItem");
+                var f = gui.Menu<AddCheck>("iCMPPingToolStripMenuItem");
                 set(gui, f, "txtPingTimeout", "1s");
                 gui.Form.BeginInvoke(new Action(() => f.AcceptButton.PerformClick()));
                 Form box = null;

@@ -26,6 +26,16 @@ namespace Tests.Program
             return gui.Window<T>();
         }
 
+        /// <summary>Clicks the button with nothing chosen in the combo: an Error box is answered and the window
+        /// stays open; then the combo's first item is chosen.</summary>
+        public static void NothingChosen(this Gui gui, Form f, string combo, string button)
+        {
+            gui.Ui(() => { f.Named<ComboBox>(combo).SelectedIndex = -1; f.BeginInvoke((Action)(() => f.Named<Button>(button).PerformClick())); });
+            Xunit.Assert.NotEmpty(gui.Answer("Error", "OK"));
+            Xunit.Assert.True(gui.Ui(() => f.Visible));
+            gui.Ui(() => f.Named<ComboBox>(combo).SelectedIndex = 0);
+        }
+
         /// <summary>The buttons lie inside the window's client area, so a user reaches them.</summary>
         public static void ButtonsInside(this Gui gui, Form f) =>
             Xunit.Assert.Empty(gui.Ui(() => f.Controls.OfType<Button>().Where(b => !f.ClientRectangle.Contains(b.Bounds)).Select(b => b.Text + " at " + b.Bounds).ToList()));

@@ -189,10 +189,8 @@ namespace Tests.Program
                 var f = Opened(gui, "UploadGroupFile", () => gui.Call("uploadFileToolStripMenuItem_Click", null, EventArgs.Empty));
                 gui.Ui(() => F<ComboBox>(f, "cmbType").SelectedValue = 2L);
                 // Upload with no file chosen: an error box, and the dialog stays for a choice.
-                gui.Ui(() => { F<ComboBox>(f, "cmbFile").SelectedIndex = -1; f.BeginInvoke((Action)(() => F<Button>(f, "btnUpload").PerformClick())); });
-                Assert.NotEmpty(gui.Answer("Error", "OK"));
-                Assert.True(gui.Ui(() => f.Visible && !Application.OpenForms.OfType<UploadFrm>().Any()));
-                gui.Ui(() => F<ComboBox>(f, "cmbFile").SelectedIndex = 0);
+                gui.NothingChosen(f, "cmbFile", "btnUpload");
+                Assert.False(gui.Ui(() => Application.OpenForms.OfType<UploadFrm>().Any()));
                 var report = Opened(gui, "UploadFrm", () => F<Button>(f, "btnUpload").PerformClick());
                 var rows = uploadReport(gui, report);
                 Assert.Equal(new[] { "beta", "gamma" }, rows.Select(r => r[0]).OrderBy(s => s));

@@ -36,19 +36,13 @@ namespace Tests.Program
         static void dialog<T>(Gui gui, string item, Action<Form> fill, bool nothingFirst = false) where T : Form
         {
             var f = gui.Menu<T>(item);
-            if (nothingFirst) nothingChosen(gui, f);
+            if (nothingFirst)
+            {
+                gui.NothingChosen(f, "cmbOperation", "btnOk");
+                Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM ruter_komanda"));
+            }
             gui.Ui(() => { fill(f); ctl<Button>(f, "btnOk").PerformClick(); });
             Assert.True(gui.WaitFor(() => !f.Visible));
-        }
-
-        /// <summary>Add with no operation chosen: an error box, the dialog stays open and nothing is stored.</summary>
-        static void nothingChosen(Gui gui, Form f)
-        {
-            gui.Ui(() => { ctl<ComboBox>(f, "cmbOperation").SelectedIndex = -1; f.BeginInvoke((Action)(() => ctl<Button>(f, "btnOk").PerformClick())); });
-            Assert.NotEmpty(gui.Answer("Error", "OK"));
-            Assert.True(gui.Ui(() => f.Visible));
-            Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM ruter_komanda"));
-            gui.Ui(() => ctl<ComboBox>(f, "cmbOperation").SelectedIndex = 0);
         }
 
         static TreeNode node(Gui gui, string text) => gui.Ui(() => find(gui.Get<TreeView>("groupsTree").Nodes, text));
