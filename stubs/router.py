@@ -5,7 +5,7 @@ An answer is STX, blocks, ETX; a block is a marker (0x84 data, 0x85 error), a ze
 little-endian length, data and the XOR of its data. The device state comes from the options.
 It also answers the network scan's enquiry on UDP 7477 (Broadcast.cs), see Enquiry.
 An upload (5,1 firmware, 5,2 configuration) gets ACK (6), then the file's bytes come raw; a command (6,1) is recorded and answered.
-    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] [--files DIR] [--commands FILE] ..."""
+    python3 stubs/router.py [--bind ADDR] [--user U --password P] [--signal DBM] [--model M] [--files DIR] [--commands FILE] [--block N] ..."""
 import argparse, os, socketserver, threading, time
 
 STARTED = time.time()
@@ -115,7 +115,8 @@ class Handler(socketserver.StreamRequestHandler):
                 if isinstance(out, tuple):  # the answer, and a reader of what follows the frame
                     self.wfile.write(b"\x02" + block(out[0]) + b"\x03")
                     out = out[1](self.rfile)
-                out = block(out)
+                n = self.server.opts.block or len(out) or 1
+                out = b"".join(block(out[i:i + n]) for i in range(0, max(len(out), 1), n))
             except Error as e:
                 out = block(str(e).encode(), 0x85)
             self.wfile.write(b"\x02" + out + b"\x03")
@@ -149,6 +150,7 @@ if __name__ == "__main__":
                    help="provider,user,password,auth,init string,dial string,retries,enabled,start")
     p.add_argument("--files", default=".", help="folder that keeps uploaded files")
     p.add_argument("--commands", help="file that records the commands run")
+    p.add_argument("--block", type=int, help="most data bytes in one block; a longer answer goes in several")
     opts = p.parse_args()
     socketserver.ThreadingUDPServer.allow_reuse_address = True  # the scanning program binds *:7477 too
     udp = socketserver.ThreadingUDPServer((opts.bind, 7477), Enquiry)

@@ -200,7 +200,7 @@ namespace LorlaNo
                         incomingRouter.imei = value;
                         foreach (DataRow dr in tabela.Rows)
                         {
-                            if (dr[1].ToString() == value)
+                            if (dr[2].ToString() == value)
                             {
                                 return tabela;
                             }

@@ -195,18 +195,27 @@ namespace LorlaNo
             
             int step = 1024;
             bytesSent = 0;
-            while (bytesSent < bytesTotal)
+            try
             {
-                // Last chunk is shrunk so the write never runs past the array; 2500 bytes go as
-                // 1024, 1024, 452.
-                if (bytesSent + step > bytesTotal)
+                while (bytesSent < bytesTotal)
                 {
-                    step = bytesTotal - bytesSent;
+                    // Last chunk is shrunk so the write never runs past the array; 2500 bytes go as
+                    // 1024, 1024, 452.
+                    if (bytesSent + step > bytesTotal)
+                    {
+                        step = bytesTotal - bytesSent;
+                    }
+
+                    stream.Write(data, bytesSent, step);
+                    stream.Flush();
+                    bytesSent += step;
                 }
-               
-                stream.Write(data, bytesSent, step);      
-                stream.Flush();
-                bytesSent += step;
+            }
+            catch
+            {
+                // The progress thread would otherwise run on until the caller closes the socket.
+                processThread.Abort();
+                throw;
             }
             // Pause lets the progress thread post a final update before it is stopped.
             Thread.Sleep(1000);
@@ -218,15 +227,15 @@ namespace LorlaNo
             
             // Router verification can take long, so the read timeout is tripled to 180 seconds.
             stream.ReadTimeout = 60000 * 3;
-            // First byte read here is expected to be STX and is not checked; the loop reads the
-            // block type next.
+            // First byte read here is expected to be STX and is not checked. The first block type
+            // follows; each block ends by reading the next one, or ETX.
             int c = stream.ReadByte();
+            c = stream.ReadByte();
 
             int len = 0;
             MemoryStream result = new MemoryStream();
             while (c != 0x03)
             {
-                c = stream.ReadByte();
                 Console.WriteLine(c.ToString("X2"));
 
                 if (c == 0x84)		//expeted response

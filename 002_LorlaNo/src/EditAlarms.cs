@@ -236,7 +236,7 @@ namespace LorlaNo
             // non-null name.
             String upit = string.Format("select g.*,aa.idAlarma, aa.idTipaAlarma from alarm_akcija aa inner join grupa_monitoring_ruter g " +
                 "on aa.idTipaAkcije = g.idTipaAkcije and aa.idAkcije = g.idAkcije " +
-                "where idRutera in (select idRutera from ruter where ipAdresa like '%' || @ipAdresa || '%' or naziv_rutera " +
+                "where idRutera in (select idRutera from ruter where ipAdresa like '%' || @ipAdresa || '%' and naziv_rutera " +
                 "like '%' || @naziv || '%') and idGrupe in (select idGrupe from grupa_monitoring where nazivGrupe like '%' || @nazivGrupe || '%') and idTipaAlarma in ({0})",
                 cmbAlarmType.SelectedIndex == 0 ? "1,2,3,4" : cmbAlarmType.SelectedIndex.ToString());
 

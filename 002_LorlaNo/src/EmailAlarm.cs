@@ -128,6 +128,8 @@ namespace LorlaNo
                 // A new client is created per alarm, so each call registers its own completion
                 // handler and sends independently.
                 SmtpClient client = new SmtpClient(this.SmtpAddress, this.SmtpPort);
+                if (!string.IsNullOrEmpty(this.Username))
+                    client.Credentials = new System.Net.NetworkCredential(this.Username, this.Password);
 
                 // The sender address doubles as the display name; UTF8 lets that name carry
                 // non-ASCII characters.
@@ -144,6 +146,7 @@ namespace LorlaNo
                 message.SubjectEncoding = System.Text.Encoding.UTF8;
                 client.SendCompleted += new
                 SendCompletedEventHandler(SendCompletedCallback);
+                client.SendCompleted += (s, e) => { message.Dispose(); client.Dispose(); };
                 String userState = "alarm message";
                 client.SendAsync(message, userState);
            

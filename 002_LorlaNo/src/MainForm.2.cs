@@ -281,9 +281,9 @@ namespace LorlaNo
             }
             traverseAllChildrenOfSelectedGroup(this.groupsTree.SelectedNode);
 
-            // When fewer than two group ids were collected, the grid and the navigation bar are
-            // emptied and no query is run.
-            if (this._allChildrenOfSelectedGroupGroupIDs.Count < 2)
+            // When no group id was collected, the grid and the navigation bar are emptied and no
+            // query is run.
+            if (this._allChildrenOfSelectedGroupGroupIDs.Count < 1)
             {
                 this.ruterDataSet.stanje_unita.Clear();
                 this.navigationBarPanel1.setArray(null);
@@ -768,6 +768,8 @@ namespace LorlaNo
         /// </summary>
         private void SelectPreviousState(TreeNode selectedNode, TreeNode localNode)
         {
+            if (selectedNode == null)
+                return;
             if (localNode.Tag is GroupNode && selectedNode.Tag is GroupNode)
             {
                 if ((localNode.Tag as GroupNode).idGrupe == (selectedNode.Tag as GroupNode).idGrupe)
@@ -950,7 +952,7 @@ namespace LorlaNo
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.ToString());
+                MessageBox.Show(ex.Message, "Error");
             }
             finally
             {

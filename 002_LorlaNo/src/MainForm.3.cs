@@ -186,18 +186,24 @@ namespace LorlaNo
                     if (MessageBox.Show("You are about to delete " + treeNodeValue.nazivGrupe + " group. Are you sure?", "Delete group", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {   
                         grupa_monitoringTableAdapter.Connection.Open();
-                        grupa_monitoringTableAdapter.ForeignKeysOn();
-                        // Tree and views change only when exactly one group row was deleted.
-                        // ForeignKeysOn runs first on the same open connection, so the foreign key
-                        // rules of SQLite are applied to the delete.
-                        if (grupa_monitoringTableAdapter.Delete(treeNodeValue.idGrupe) == 1)
+                        try
                         {
-                            selectedNode.Remove();
-                            lblGroupName.Text = string.Empty;
-                            RefreshChecks();
-                            RestartServiceThread();
+                            grupa_monitoringTableAdapter.ForeignKeysOn();
+                            // Tree and views change only when exactly one group row was deleted.
+                            // ForeignKeysOn runs first on the same open connection, so the foreign key
+                            // rules of SQLite are applied to the delete.
+                            if (grupa_monitoringTableAdapter.Delete(treeNodeValue.idGrupe) == 1)
+                            {
+                                selectedNode.Remove();
+                                lblGroupName.Text = string.Empty;
+                                RefreshChecks();
+                                RestartServiceThread();
+                            }
                         }
-                        grupa_monitoringTableAdapter.Connection.Close(); 
+                        finally
+                        {
+                            grupa_monitoringTableAdapter.Connection.Close();
+                        }
                     }                  
                 }
             }
@@ -444,14 +450,13 @@ namespace LorlaNo
                     break;
             }
             // idTipaAkcije picks the table: 1 ping, 2 arp, 3 snmp, 4 signal. Any other value
-            // leaves adCheck empty, the statement fails, and the exception is only written to the
-            // console.
+            // leaves adCheck empty, the statement fails, and the exception is shown.
             cmd.CommandText = string.Format("delete from " + adCheck +" where idAkcije = {0}", idAkcije);
             try
             {
                 cmd.ExecuteNonQuery();
             }
-            catch (Exception ex) { Console.WriteLine(ex.ToString()); }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "Error"); }
             finally
             {
                 ruterTableAdapter.Connection.Close();
@@ -529,30 +534,41 @@ namespace LorlaNo
 
         private void testToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The loop never ends, so this menu item blocks the UI thread; every pass opens a new
-            // connection and closes it in finally.
-            while (true)
+            // The loop runs on a thread of its own, once a second, until the device stops
+            // answering; every pass opens a new connection and closes it in finally.
+            new System.Threading.Thread(() =>
             {
-                Communication com = new Communication(Properties.Settings.Default.testAddress);
-
-                string test = "admin\radmin\r";
-
-                byte[] result = com.sendCommand(Encoding.ASCII.GetBytes(test), 4, 8, false);
-                string resultStr = Encoding.ASCII.GetString(result);
-                Console.WriteLine(resultStr);
                 try
                 {
-                    decimal.Parse(resultStr);
-                }
-                catch (Exception)
-                {
+                    while (true)
+                    {
+                        Communication com = new Communication(Properties.Settings.Default.testAddress);
 
+                        string test = "admin\radmin\r";
+
+                        byte[] result = com.sendCommand(Encoding.ASCII.GetBytes(test), 4, 8, false);
+                        string resultStr = Encoding.ASCII.GetString(result);
+                        Console.WriteLine(resultStr);
+                        try
+                        {
+                            decimal.Parse(resultStr);
+                        }
+                        catch (Exception)
+                        {
+
+                        }
+                        finally
+                        {
+                            com.closeSocket();
+                        }
+                        System.Threading.Thread.Sleep(1000);
+                    }
                 }
-                finally
+                catch (Exception ex)
                 {
-                    com.closeSocket();
+                    Console.WriteLine(ex.Message);
                 }
-            }
+            }) { IsBackground = true }.Start();
 
         }
 

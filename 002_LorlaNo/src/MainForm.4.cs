@@ -217,6 +217,7 @@ namespace LorlaNo
                     }
                     catch (Exception ex)
                     {
+                        mtableAdapter.Connection.Close();
                         MessageBox.Show(string.Format("Import failed.\n{0}", ex.Message));
                         // Returning here skips the tree reload and service restart after a
                         // rolled-back import.

@@ -405,6 +405,8 @@ namespace LorlaNo
             }
         }
 
+        private readonly object refreshTreeLock = new object();
+
         /// <summary>
         /// Metoda koja u posebnoj niti obilazi stablo i oznacava cvorove u greski
         /// </summary>
@@ -413,7 +415,8 @@ namespace LorlaNo
             System.Windows.Forms.TreeView tview = this.groupsTree;            
             System.Windows.Forms.TreeNode temp = null;            
             
-            System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(() => {
+            // One walk at a time, so two refreshes never fire the same pending alarm twice.
+            System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(() => { lock (refreshTreeLock) {
                 for (int i = 0; i < tview.Nodes.Count; i++)
                 {
                     temp = tview.Nodes[i];                    
@@ -428,7 +431,7 @@ namespace LorlaNo
                         }
                     }                    
                 }
-            }));
+            } }));
             thread.Start();
         }
 

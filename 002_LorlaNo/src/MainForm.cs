@@ -466,11 +466,11 @@ namespace LorlaNo
       /// </summary>
       private void ruteriDataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
       {
-          // RowIndex -1 is the header row. The current router id is set only when exactly one row
-          // is selected.
-          if (e.RowIndex == -1 && ruteriDataGridView.SelectedRows.Count == 1)
+          // RowIndex -1 is the header row, which sets no router. A clicked unit row becomes the
+          // current router.
+          if (e.RowIndex != -1)
           {
-              dgvRouterId = ruteriDataGridView.SelectedRows[0].Cells["idRutera"].Value.ToString();
+              dgvRouterId = ruteriDataGridView.Rows[e.RowIndex].Cells["idRutera"].Value.ToString();
               RouterParams.currentRouterId = int.Parse(dgvRouterId);
           }
           if (ruteriDataGridView.CurrentRow != null)
@@ -598,9 +598,9 @@ namespace LorlaNo
                       return;
                   }
               }
-              else
+              else if (!this.IsDisposed)
               {
-                  ruterDataSet.stanje_unita.Clear();
+                  this.Invoke(new MethodInvoker(() => ruterDataSet.stanje_unita.Clear()));
               }
           }
           else

@@ -51,9 +51,10 @@ namespace LorlaNo
         /// </summary>
         public bool sendMessage(string text, string brTel)
         {
+            TcpClient smssender = null;
             try
             {
-                TcpClient smssender = new TcpClient(IpAddressSMSGateway, PortSMSGateway);
+                smssender = new TcpClient(IpAddressSMSGateway, PortSMSGateway);
                 NetworkStream ns = smssender.GetStream();
                 // The frame is number, ';', text, then '(' as the end marker. For example,
                 // "123;Down(".
@@ -98,6 +99,7 @@ namespace LorlaNo
             }
             catch (Exception)
             {
+                if (smssender != null) smssender.Close();
                 return false;
             }
         }
@@ -108,9 +110,9 @@ namespace LorlaNo
         /// </summary>
         public bool sendMessage(string text, string brTel, string userIPAddressSmsGateway, int userPortSMSGateway)
         {
+            TcpClient smssender = null;
             try
             {
-                TcpClient smssender;
                 if (userIPAddressSmsGateway == null)
                 {
                     smssender = new TcpClient(IpAddressSMSGateway, PortSMSGateway);
@@ -159,6 +161,7 @@ namespace LorlaNo
             }
             catch (Exception)
             {
+                if (smssender != null) smssender.Close();
                 return false;
             }
         }

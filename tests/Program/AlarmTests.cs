@@ -100,11 +100,22 @@ namespace Tests.Program
                 ping = Ping(db, out unit);
                 db.Exec("INSERT INTO email_alarm (idAlarma, smtpAddress, smtpPort, senderAddress, destinationAddress) VALUES (7, 'old.example', '25', 'a@b.c', 'd@e.f')");
                 db.Exec("INSERT INTO alarm_akcija VALUES (1, @p0, 1, 7)", ping);
+                db.Exec("INSERT INTO email_alarm (idAlarma, smtpAddress, smtpPort, senderAddress, destinationAddress) VALUES (8, 'other.example', '25', 'a@b.c', 'd@e.f')");
+                db.Exec("INSERT INTO alarm_akcija VALUES (1, @p0, 1, 8)", Ping(db, out _, "other", "127.0.8.2"));
             }))
             {
                 SelectCheck(gui);
                 var search = gui.Menu<EditAlarms>("editAlarmsToolStripMenuItem");
                 var grid = F<DataGridView>(search, "dgvAlarms");
+                // A search by address alone lists that unit's alarm only; then back to this unit's.
+                Func<string, string, string> find = (ip, name) => gui.Ui(() =>
+                {
+                    F<TextBox>(search, "txtIpAddress").Text = ip; F<TextBox>(search, "txtUnitName").Text = name;
+                    F<Button>(search, "button1").PerformClick();
+                    return string.Join(";", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.OfType<DataGridViewComboBoxCell>().ElementAt(1).FormattedValue));
+                });
+                Assert.Equal("other", find("127.0.8.2", ""));
+                find("127.0.8.1", "unit");
                 Assert.Equal("Default group,unit,127.0.8.1,ICMP ping,E-mail", gui.Ui(() => string.Join(",",
                     grid.Rows[0].Cells.Cast<DataGridViewCell>().Where(c => c is DataGridViewComboBoxCell).Select(c => c.FormattedValue))));
                 Action<string> click = column => gui.Ui(() => search.BeginInvoke((Action)(() =>
@@ -119,7 +130,7 @@ namespace Tests.Program
                 Assert.Equal("new.example", gui.Ui(() => ((EmailAlarm)((HostNode)tree.Nodes[0].Nodes[0].Tag).Alarms.Single()).SmtpAddress));
                 click("brisanje");
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 0));
-                Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM alarm_akcija"));
+                Assert.Equal(0, gui.Db.Count("SELECT count(*) FROM alarm_akcija WHERE idAlarma = 7"));
                 gui.Click(search, "Close");
             }
         }
@@ -157,6 +168,29 @@ namespace Tests.Program
                     queue.Dispose();
                 }
             }
+        }
+
+        [Fact]
+        public void EmailAlarmLogsInWithTheStoredUserAndPassword()
+        {
+            string script = Path.Combine(Path.GetTempPath(), "smtp-auth-" + Guid.NewGuid().ToString("N") + ".py");
+            File.WriteAllText(script, string.Join("\n",
+                "import sys, time",
+                "from aiosmtpd.controller import Controller",
+                "from aiosmtpd.smtp import AuthResult",
+                "class Mail:",
+                "    async def handle_DATA(self, server, session, envelope):",
+                "        print('mail to %s' % envelope.rcpt_tos[0], flush=True)",
+                "        return '250 OK'",
+                "check = lambda server, session, envelope, mechanism, data: AuthResult(success=(data.login, data.password) == (b'alarm', b'secret'))",
+                "Controller(Mail(), hostname='127.0.8.1', port=int(sys.argv[1]), authenticator=check, auth_required=True, auth_require_tls=False).start()",
+                "time.sleep(600)"));
+            using (var smtp = new Server(script + " {0}"))
+            {
+                new EmailAlarm(1, "127.0.8.1", smtp.Port, "alarm", "secret", "Alarm", "monitor@example.com", "admin@example.com", "Up", "Down").executeAlarm("unit changed state", false);
+                Assert.True(smtp.WaitFor("mail to admin@example.com"), smtp.Output);
+            }
+            File.Delete(script);
         }
 
         static string Stub(string name)

@@ -143,7 +143,7 @@ namespace Tests.Program
         }
 
         [Fact]
-        public void TestMenuReadsTheSignalLevelAgainAndAgainFromTheSetAddressUntilTheDeviceGoes()
+        public void TestMenuReadsTheSignalLevelOnItsOwnThreadFromTheSetAddressUntilTheDeviceGoes()
         {
             var settings = LorlaNo.Properties.Settings.Default;
             var console = Console.Out;
@@ -157,10 +157,16 @@ namespace Tests.Program
                 {
                     settings.testAddress = "127.0.11.1";
                     Console.SetOut(output);
-                    var t = gui.Start("testToolStripMenuItem_Click");
+                    // The handler returns at once and the window keeps answering while the levels come.
+                    Assert.True(gui.Start("testToolStripMenuItem_Click").Wait(5000));
                     Assert.True(SpinWait.SpinUntil(() => levels() >= 3, 10000));
+                    Assert.Equal(LorlaNo.Program.ProductData.Title, gui.Ui(() => gui.Form.Text));
                     router.Dispose();
-                    Assert.Throws<AggregateException>(() => t.Wait(10000));
+                    Thread.Sleep(2500);
+                    int read = levels();
+                    Thread.Sleep(2000);
+                    Assert.Equal(read, levels());
+                    Assert.False(gui.Ui(() => gui.Form.IsDisposed));
                 }
             }
             finally

@@ -79,8 +79,8 @@ namespace Tests.Program
 
         static string tempFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "i9-" + Guid.NewGuid().ToString("N"))).FullName;
 
-        static StandIn.Running router(string ip, string folder) =>
-            StandIn.Start("python3", $"{StandIn.Stubs}/router.py --bind {ip} --files {folder}", "router stand-in on");
+        static StandIn.Running router(string ip, string folder, string more = "") =>
+            StandIn.Start("python3", $"{StandIn.Stubs}/router.py --bind {ip} --files {folder} {more}", "router stand-in on");
 
         [Fact]
         public void NewFileIsReadFromDiskWithItsTypeNameAndVersion()
@@ -151,12 +151,14 @@ namespace Tests.Program
             }
         }
 
-        [Fact]
-        public void UploadSendsTheFirmwareToTheUnit_AndTheReportShowsTheResult()
+        [Theory]
+        [InlineData("")]
+        [InlineData("--block 8")]   // the reply in four blocks
+        public void UploadSendsTheFirmwareToTheUnit_AndTheReportShowsTheResult(string blocks)
         {
             string folder = tempFolder();
             using (var gui = new Gui(setup("alpha", "127.0.9.1")))
-            using (router("127.0.9.1", folder))
+            using (router("127.0.9.1", folder, blocks))
             {
                 select(gui, "alpha", 1);
                 var report = confirmAndReport(gui, () => click(gui, "upload"));

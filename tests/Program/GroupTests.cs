@@ -103,6 +103,16 @@ namespace Tests.Program
                 Assert.Equal(1, gui.Db.Count("SELECT count(*) FROM last_info"));
                 Assert.Null(node(gui, "Core"));
                 Assert.NotNull(node(gui, "u3"));
+                // With every group gone, a new group's node is not selected; a dialog's OK still rebuilds the tree.
+                select(gui, "Default group");
+                t = gui.Start("deleteGroupToolStripMenuItem_Click");
+                gui.Answer("Delete group", "Yes");
+                t.Wait();
+                t = gui.Start("addGroupToolStripMenuItem_Click");
+                fill(gui, gui.Window<AddGroup>(), "North", "");
+                t.Wait();
+                gui.Call("reflectDataChanges", DialogResult.OK);
+                Assert.Equal("North", gui.Ui(() => groups(gui).SelectedNode.Text));
             }
         }
 

@@ -67,10 +67,20 @@ namespace Tests.Program
         {
             using (var gui = new Gui(twoUnits))
             {
-                select(gui, "Default group");
                 var grid = gui.Get<DataGridView>("ruteriDataGridView");
+                // A group whose one unit sits right in it shows that unit on selection, before any refresh.
+                select(gui, "Branch");
+                Assert.Equal(1, gui.Ui(() => grid.Rows.Count));
+                select(gui, "Default group");
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 2));
                 Assert.Equal(new[] { "alpha", "beta" }, gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["hostnameDataGridViewTextBoxColumn"].Value.ToString()).OrderBy(s => s).ToArray()));
+                // A clicked unit row is the unit that uploads and commands go to.
+                foreach (var unit in new[] { "alpha", "beta" })
+                {
+                    int row = gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["hostnameDataGridViewTextBoxColumn"].Value.ToString() == unit).Index);
+                    gui.Call("ruteriDataGridView_CellClick", grid, new DataGridViewCellEventArgs(0, row));
+                    Assert.Equal(gui.Db.Count("SELECT idRutera FROM ruter WHERE naziv_rutera = @p0", unit), RouterParams.currentRouterId);
+                }
                 var stop = gui.Get<Bitmap>("stopIcon");
                 Assert.True(gui.WaitFor(() => grid.Rows.Cast<DataGridViewRow>().All(r => r.DefaultCellStyle.BackColor == Color.LightGray && r.Cells["status_icon"].Value == stop)));
                 // Drawing a row must not change it again, or the grid repaints forever and the window hangs.

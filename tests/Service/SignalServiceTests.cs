@@ -36,6 +36,23 @@ namespace Tests.Service
         }
 
         [Fact]
+        public void ResultsComeOncePerPeriod()
+        {
+            using (var db = new TestDb())
+            using (router())
+            {
+                addSignal(db, db.AddRouter("127.0.3.1", "admin", "secret"), -100);
+                db.Exec("UPDATE signal SET periodProvere = 1500");
+                var svc = ServiceRunner.Start();
+                Assert.True(db.WaitFor("SELECT count(*) FROM stats WHERE total >= 1"));
+                System.Threading.Thread.Sleep(3800);
+                long total = db.Count("SELECT total FROM stats");
+                ServiceRunner.Stop(svc);
+                Assert.InRange(total, 3, 4);
+            }
+        }
+
+        [Fact]
         public void WrongCredentialsFail()
         {
             using (var db = new TestDb())

@@ -7,13 +7,13 @@ namespace Tests.Service
     [Collection("service")]
     public class SnmpServiceTests
     {
-        const string Uptime = "1.3.6.1.2.1.1.3.0", Descr = "1.3.6.1.2.1.1.1.0", Services = "1.3.6.1.2.1.1.7.0";
+        const string Uptime = "1.3.6.1.2.1.1.3.0", Descr = "1.3.6.1.2.1.1.1.0", Services = "1.3.6.1.2.1.1.7.0", LastChange = "1.3.6.1.2.1.1.8.0";
 
         private static StandIn.Running agent(TestDb db)
         {
             string conf = Path.Combine(db.Folder, "snmpd.conf");
             File.WriteAllText(conf, "agentaddress udp:127.0.3.1:161\nrocommunity lorvo3\nsysdescr Lorvo test agent\n" +
-                "override " + Services + " integer 100000\npersistentDir " + db.Folder + "\n");
+                "override " + Services + " integer 100000\noverride " + LastChange + " timeticks 3000000000\npersistentDir " + db.Folder + "\n");
             return StandIn.Start("snmpd", "-f -Lo -C -m \"\" -c " + conf, "NET-SNMP version");
         }
 
@@ -55,16 +55,33 @@ namespace Tests.Service
                     new { id = addSnmp(db, r, "Number", Uptime, "less", 0), ok = 0 },
                     new { id = addSnmp(db, r, "Number", Services, "equal", 100000), ok = 1 },
                     new { id = addSnmp(db, r, "Number", Services, "not equal", 100000), ok = 0 },
+                    new { id = addSnmp(db, r, "Number", LastChange, "equal", 3000000000), ok = 1 },   // five bytes, over Int32
                     new { id = addSnmp(db, r, "String", Descr, "does not contain", 0, "Lorvo"), ok = 0 },
                     new { id = addSnmp(db, r, "String", Descr, "equal", 0, "Lorvo test agent"), ok = 1 },
                     new { id = addSnmp(db, r, "String", Descr, "not equal", 0, "Lorvo test agent"), ok = 0 } };
                 long wrongNumber = addSnmp(db, r, "Number", Descr, "more"), wrongString = addSnmp(db, r, "String", Uptime, "contain");
                 var svc = ServiceRunner.Start();
-                Assert.True(db.WaitFor("SELECT count(*) = 8 FROM stats WHERE total >= 1"));
+                Assert.True(db.WaitFor("SELECT count(*) = 9 FROM stats WHERE total >= 1"));
                 ServiceRunner.Stop(svc);
                 foreach (var c in checks) Assert.StartsWith(c.ok + " Datatype: ", db.LastResult(c.id));
                 Assert.Equal("0 Datatype: 4, Length: 16, Value: Lorvo test agent. Wrong result type.", db.LastResult(wrongNumber));
                 Assert.Matches(@"^0 Datatype: 67, Length: \d, Value: \d+\. Wrong result type\.$", db.LastResult(wrongString));
+            }
+        }
+
+        [Fact]
+        public void CheckWithNoStoredStateRecordsItsFirstResultAsAChange()
+        {
+            using (var db = new TestDb())
+            using (var snmpd = agent(db))
+            {
+                long id = addSnmp(db, db.AddRouter("127.0.3.1"), "Number", Uptime, "more");
+                // The start rows are kept out, so the check finds no earlier state.
+                db.Exec("CREATE TRIGGER nostart BEFORE INSERT ON state_changed WHEN NEW.rezultatTesta = -2 BEGIN SELECT RAISE(IGNORE); END");
+                var svc = ServiceRunner.Start();
+                Assert.True(db.WaitFor("SELECT count(*) FROM state_changed WHERE rezultatTesta = 1"));
+                ServiceRunner.Stop(svc);
+                Assert.StartsWith("1 Datatype: 67, Length: ", db.LastResult(id));
             }
         }
 

@@ -61,7 +61,7 @@ namespace LorvoRio.ARP
             try
             {
                 // Only the first IPv4 entry is tried, because both of its branches return.
-                foreach (IPAddress ip in Dns.GetHostEntry(ruterObjekat.IpAdresa).AddressList)
+                foreach (IPAddress ip in Dns.GetHostAddresses(ruterObjekat.IpAdresa))
                 {
                     if (ip.AddressFamily == AddressFamily.InterNetwork)
                     {
@@ -113,9 +113,9 @@ namespace LorvoRio.ARP
             {
 
                 int idGrupe = Dbbr.dajIdGrupeZaAkciju(ArpObjekat.IdAkcije, ArpObjekat.IdTipaAkcije, ArpObjekat.IdRutera);
-                // This is read once, before the loop. If it comes back null, the .Value reads
-                // below throw on every pass, and the inner catch only logs it.
-                PrethodnoStanje = dbbr.GetPrethodnoStanje(RuterObjekat.IdRutera, arpObjekat.idTipaAkcije, arpObjekat.IdAkcije);
+                // This is read once, before the loop. With no stored state it counts as just
+                // started, so the first result is written as a change.
+                PrethodnoStanje = dbbr.GetPrethodnoStanje(RuterObjekat.IdRutera, arpObjekat.idTipaAkcije, arpObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
                 while (!Program.AllStop)
                 {
                     try

@@ -35,22 +35,21 @@ namespace LorvoRio.DBBR
         }
         private void Update()
         {
-            try
+            do
             {
-                if(Connection.State!=ConnectionState.Open)
-                    Connection.Open();
-
-                do
+                try
                 {
+                    if(Connection.State!=ConnectionState.Open)
+                        Connection.Open();
                     LastInfo currentInfo = Dequeue();
-                    UpdateLastInfo(currentInfo);                        
-                    Thread.Sleep(30);
-                } while (!Program.AllStop);
-                Connection.Close();
-            }
-            catch (Exception ex)
-            {
-            }                      
+                    UpdateLastInfo(currentInfo);
+                }
+                catch (Exception ex)
+                {
+                }
+                Thread.Sleep(30);
+            } while (!Program.AllStop);
+            Connection.Close();
         }
 
         private void UpdateLastInfo(LastInfo info)

@@ -257,7 +257,7 @@ namespace LorvoRio.DBBR
 
             conn___.Open();
 
-            SQLiteTransaction transaction___ = conn___.BeginTransaction();
+            SQLiteTransaction transaction___ = null;
 
             //transakcija sa rollback opcijom
             SQLiteCommand cmdLastInfoSelect = new SQLiteCommand(conn___);
@@ -269,17 +269,29 @@ namespace LorvoRio.DBBR
             // below matches nothing, so no stats row is ever created here.
             int total = 1;
             int successCount = 0;
-            SQLiteDataReader sr = cmdStatsSelect.ExecuteReader();
-            if (sr.Read())
+            object lastInfoExist;
+            try
             {
-                // Example: a stored total of 9 with 6 successes and a result of 1 gives total 10
-                // and success_count 7.
-                total = Convert.ToInt32(sr["total"].ToString()) + 1;
-                successCount = Convert.ToInt32(sr["success_count"].ToString());
+                transaction___ = conn___.BeginTransaction();
+                SQLiteDataReader sr = cmdStatsSelect.ExecuteReader();
+                if (sr.Read())
+                {
+                    // Example: a stored total of 9 with 6 successes and a result of 1 gives total 10
+                    // and success_count 7.
+                    total = Convert.ToInt32(sr["total"].ToString()) + 1;
+                    successCount = Convert.ToInt32(sr["success_count"].ToString());
+                }
+                // The reader is closed before the next command runs on the same connection.
+                sr.Close();
+                lastInfoExist = cmdLastInfoSelect.ExecuteScalar();
             }
-            // The reader is closed before the next command runs on the same connection.
-            sr.Close();
-            object lastInfoExist = cmdLastInfoSelect.ExecuteScalar();
+            catch (Exception ex)
+            {
+                // Closing the connection also rolls back its open transaction.
+                TextFile.debugWrite("Database error: " + ex.Message);
+                conn___.Close();
+                return -1;
+            }
 
             // Nothing is written unless a last_info row already exists for the router, action and
             // action type; the method then falls through to return -1.

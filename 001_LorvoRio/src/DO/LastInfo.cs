@@ -69,7 +69,7 @@ namespace LorvoRio.DO
 
         public override string ToString()
         {
-            return string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}", IdLastInfo, idGrupe, idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka);
+            return string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}", IdLastInfo, idGrupe, idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace LorvoRio.DO
         }
 
         /// <summary>
-        /// IdAkcije and RanijeStanje are not read from the row and stay 0.
+        /// RanijeStanje is not read from the row and stays 0.
         /// </summary>
         public OpstiObjekat popuniObjekat(DataRow redic)
         {
@@ -121,6 +121,7 @@ namespace LorvoRio.DO
             li.IdGrupe = Convert.ToInt32(redic["idGrupe"].ToString());
             li.IdRutera = Convert.ToInt32(redic["idRutera"].ToString());
             li.IdTipaAkcije = Convert.ToInt32(redic["idTipaAkcije"].ToString());
+            li.IdAkcije = Convert.ToInt32(redic["idAkcije"].ToString());
             li.RezultatTesta = Convert.ToInt32(redic["rezultatTesta"].ToString());
             li.Timestamp = redic["timestamp"].ToString();
             li.Poruka = redic["poruka"].ToString();

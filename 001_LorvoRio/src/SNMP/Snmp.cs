@@ -174,9 +174,7 @@ namespace LorvoRio.SNMP
             s.Timeout = Convert.ToInt32(redic["timeout"].ToString());
             s.BrojPokusaja = Convert.ToInt32(redic["brojPokusaja"].ToString());
             s.UslovZaProlaz = redic["uslovZaProlaz"].ToString();
-            // This parses as Int32 although the property is long, so stored values outside the
-            // Int32 range throw here.
-            s.VrednostZaProlaz = Convert.ToInt32(redic["vrednostZaProlaz"].ToString());
+            s.VrednostZaProlaz = Convert.ToInt64(redic["vrednostZaProlaz"].ToString());
             s.PeriodProvere = Convert.ToInt32(redic["periodProvere"].ToString());
             s.Enabled = Convert.ToInt32(redic["enabled"].ToString());
             s.Port = Convert.ToInt32(redic["port"].ToString());

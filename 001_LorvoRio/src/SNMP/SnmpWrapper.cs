@@ -125,8 +125,7 @@ namespace LorvoRio.SNMP
 
             Socket sock =  new Socket(AddressFamily.InterNetwork, SocketType.Dgram,ProtocolType.Udp);
 	        sock.SetSocketOption(System.Net.Sockets.SocketOptionLevel.Socket, System.Net.Sockets.SocketOptionName.ReceiveTimeout,this.snmpObjekat.Timeout);
-            IPHostEntry hostEntry = Dns.GetHostEntry(host);
-            IPEndPoint ep = new IPEndPoint(hostEntry.AddressList[0], 161);
+            IPEndPoint ep = new IPEndPoint(Dns.GetHostAddresses(host)[0], 161);
             EndPoint remoteEndPoint = ep;	        	
             sock.SendTo(SnmpReceive, SnmpPacketLength, System.Net.Sockets.SocketFlags.None, ep);      
 
@@ -138,6 +137,7 @@ namespace LorvoRio.SNMP
             {
                 SnmpReceive[0] = 0xff;
             }         
+            sock.Close();
             return SnmpReceive;
         }
 	    private String getnextMIB(byte[] mibin)
@@ -167,7 +167,7 @@ namespace LorvoRio.SNMP
             try
             {
                 int idGrupe = dbbr.dajIdGrupeZaAkciju(snmpObjekat.IdAkcije, snmpObjekat.IdTipaAkcije, ruterObjekat.IdRutera);
-                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(snmpObjekat.IdRutera, snmpObjekat.IdTipaAkcije, snmpObjekat.IdAkcije);
+                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(snmpObjekat.IdRutera, snmpObjekat.IdTipaAkcije, snmpObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
                 int count = 0;
 
                 while (!Program.AllStop)
@@ -257,6 +257,10 @@ namespace LorvoRio.SNMP
                                             case 4: numericMibData = System.BitConverter.ToInt32(datatype, 0); break;
                                             case 8: numericMibData = System.BitConverter.ToInt64(datatype, 0); break;
                                             case 3: numericMibData = datatype[0] | datatype[1] << 8 | datatype[2] << 16; break;
+                                            case 5: case 6: case 7:
+                                                long wide = 0;
+                                                for (int b = varName_Length - 1; b >= 0; b--) wide = wide << 8 | datatype[b];
+                                                numericMibData = wide; break;
                                         }
 
                                         //Check the Response String

@@ -70,7 +70,7 @@ namespace LorvoRio.Signal
 
         public string vratiVrednostiZaUpis()
         {
-            return "'" + this.IdTipaAkcije + "','" + this.IdRutera + "','" + this.PeriodProvere + "','" + this.Enabled + "'" + ",'" + this.Timeout + "'" + ",'" + this.MinimumStrength + "'" + ",'" + this.IdGrupe + "'";
+            return "'" + this.IdTipaAkcije + "','" + this.IdRutera + "','" + this.Timeout + "','" + this.MinimumStrength + "'" + ",'" + this.PeriodProvere + "'" + ",'" + this.Enabled + "'" + ",'" + this.IdGrupe + "'";
         }
 
         public int IdAkcije

@@ -45,6 +45,7 @@ namespace LorvoRio.Signal
             }
             catch (Exception ex)
             {
+                TextFile.debugWrite("Signal error: " + ex.Message);
                 signalStrength = 0;
                 return -1;
             }
@@ -61,7 +62,7 @@ namespace LorvoRio.Signal
             {
 
                 int idGrupe = dbbr.dajIdGrupeZaAkciju(this.SignalObjekat.IdAkcije, SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdRutera);
-                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(SignalObjekat.IdRutera, this.SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdAkcije);
+                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(SignalObjekat.IdRutera, this.SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
 
                 while (!Program.AllStop)
                 {
@@ -123,8 +124,6 @@ namespace LorvoRio.Signal
                             }
 
                         }
-
-                        System.Threading.Thread.Sleep(this.SignalObjekat.PeriodProvere);
                     }
                     catch (Exception ex)
                     {
