@@ -113,9 +113,8 @@ namespace LorvoRio.ARP
             {
 
                 int idGrupe = Dbbr.dajIdGrupeZaAkciju(ArpObjekat.IdAkcije, ArpObjekat.IdTipaAkcije, ArpObjekat.IdRutera);
-                // This is read once, before the loop. With no stored state it counts as just
-                // started, so the first result is written as a change.
-                PrethodnoStanje = dbbr.GetPrethodnoStanje(RuterObjekat.IdRutera, arpObjekat.idTipaAkcije, arpObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
+                // This is read once, before the loop.
+                PrethodnoStanje = dbbr.GetPrethodnoStanje(RuterObjekat.IdRutera, arpObjekat.idTipaAkcije, arpObjekat.IdAkcije);
                 while (!Program.AllStop)
                 {
                     try

@@ -472,10 +472,11 @@ namespace LorvoRio.DBBR
         }
 
         /// <summary>
-        /// Returns the result from the newest state_changed row for the check, or null when there
-        /// is no history or the query fails.
+        /// Returns the result from the newest state_changed row for the check. With no history, or
+        /// when the query fails, the check counts as just started, so its first result is written
+        /// as a change.
         /// </summary>
-        internal int? GetPrethodnoStanje(int ruterID, int tipAkcije, int akcijaID)
+        internal int GetPrethodnoStanje(int ruterID, int tipAkcije, int akcijaID)
         {
             SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
             try
@@ -489,13 +490,13 @@ namespace LorvoRio.DBBR
                 cmd.CommandText = string.Format(
                   @"select rezultattesta from state_changed where idrutera = {0} and idTipaAkcije={1} and idAkcije={2} ORDER BY TIMESTAMP DESC limit 1", ruterID, tipAkcije, akcijaID);
                 var obj = cmd.ExecuteScalar();
-                return (obj != null) ? int.Parse(obj.ToString()) : (int?)null;
+                return (obj != null) ? int.Parse(obj.ToString()) : (int)MonitoringState.StartMonitoring;
 
             }
             catch (Exception ex)
             {
                 TextFile.debugWrite("Database error: " + ex.Message);
-                return null;
+                return (int)MonitoringState.StartMonitoring;
             }
             finally
             {

@@ -52,9 +52,9 @@ namespace LorvoRio.PING
                 // The group id is read once, before the loop. A group changed later is only picked
                 // up when the thread starts again.
                 int idGrupe = dbbr.dajIdGrupeZaAkciju(PingObject.IdAkcije, PingObject.IdTipaAkcije, RuterObject.IdRutera);
-                // The previous state is read once here and then kept in memory. With no stored
-                // state it counts as just started, so the first result is written as a change.
-                PrethodnoStanje = dbbr.GetPrethodnoStanje(PingObject.IdRutera, PingObject.IdTipaAkcije, PingObject.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
+                // The previous state is read once here and then kept in memory. It must not be
+                // null, because every result reads its Value.
+                PrethodnoStanje = dbbr.GetPrethodnoStanje(PingObject.IdRutera, PingObject.IdTipaAkcije, PingObject.IdAkcije);
 
                 // AllStop is checked only once per round, so stopping can wait up to BrojPokusaja
                 // * Timeout + PeriodProvere milliseconds.

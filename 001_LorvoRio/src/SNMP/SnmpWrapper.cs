@@ -167,7 +167,7 @@ namespace LorvoRio.SNMP
             try
             {
                 int idGrupe = dbbr.dajIdGrupeZaAkciju(snmpObjekat.IdAkcije, snmpObjekat.IdTipaAkcije, ruterObjekat.IdRutera);
-                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(snmpObjekat.IdRutera, snmpObjekat.IdTipaAkcije, snmpObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
+                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(snmpObjekat.IdRutera, snmpObjekat.IdTipaAkcije, snmpObjekat.IdAkcije);
                 int count = 0;
 
                 while (!Program.AllStop)

@@ -62,7 +62,7 @@ namespace LorvoRio.Signal
             {
 
                 int idGrupe = dbbr.dajIdGrupeZaAkciju(this.SignalObjekat.IdAkcije, SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdRutera);
-                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(SignalObjekat.IdRutera, this.SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdAkcije) ?? (int)MonitoringState.StartMonitoring;
+                this.PrethodnoStanje = dbbr.GetPrethodnoStanje(SignalObjekat.IdRutera, this.SignalObjekat.IdTipaAkcije, this.SignalObjekat.IdAkcije);
 
                 while (!Program.AllStop)
                 {
