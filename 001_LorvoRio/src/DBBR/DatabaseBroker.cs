@@ -21,30 +21,30 @@ namespace LorvoRio.DBBR
         public List<OpstiObjekat> dajSveAkcijeOdredjenogTipa(OpstiObjekat akcija) {
             
             //citanje podataka iz baze i instanciranje odgovarajućih akcija
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
             // The connection is opened before the try, so an open failure is not caught here and
             // reaches the caller as an exception.
-            conn___.Open();
+            conn.Open();
 
             try
             {
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 // Both id columns must match in the join, because an action id on its own is only
                 // unique within its action type.
                 cmd.CommandText = string.Format("SELECT A.*, idGrupe FROM {0} AS A, GRUPA_MONITORING_RUTER WHERE enabled='1' AND GRUPA_MONITORING_RUTER.idAkcije=A.idAkcije  and grupa_monitoring_ruter.idtipaakcije=a.idtipaakcije", akcija.vratiNazivTabele());
                 SQLiteDataReader sr = cmd.ExecuteReader();
                
                 //formiranje tabele koja će se koristiti za instanciranje i popunjavanje collections objekata odgovarajućeg tipa
-                DataTable tabela___ = new DataTable();
+                DataTable tabela = new DataTable();
                 // The table exists only to give rows the column layout that popuniObjekat reads by
                 // name. Rows are built from it but never added to it.
                 foreach (string kolona in akcija.vratiNaziveKolona())
                 {
                     DataColumn k = new DataColumn(kolona);
-                    tabela___.Columns.Add(k);
+                    tabela.Columns.Add(k);
                 }
 
-                List<OpstiObjekat> lista___ = new List<OpstiObjekat>();
+                List<OpstiObjekat> lista = new List<OpstiObjekat>();
                 //insertovanje svakog selektovanog podatka u tabelu
                 while (sr.Read())
                 {
@@ -59,14 +59,14 @@ namespace LorvoRio.DBBR
                         indeks++;
                     }
                     //upisivanje reda u tabelu
-                    DataRow red = tabela___.NewRow();
+                    DataRow red = tabela.NewRow();
                     red.ItemArray = dataRed;
                     
                     //dodavanje u listu akcija koje su aktivne
-                    lista___.Add(akcija.popuniObjekat(red));
+                    lista.Add(akcija.popuniObjekat(red));
                 }
                 
-                return lista___;
+                return lista;
             }
             catch (Exception ex) {
 
@@ -74,7 +74,7 @@ namespace LorvoRio.DBBR
                 return null;
             }
             finally {
-                conn___.Close();
+                conn.Close();
             }
         }
 
@@ -85,24 +85,24 @@ namespace LorvoRio.DBBR
         /// </summary>
         public List<OpstiObjekat> dajTabeluAkcija(OpstiObjekat akcija, OpstiObjekat ruter)
         {
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
-            conn___.Open();
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
+            conn.Open();
 
             try
             {
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 cmd.CommandText = "SELECT * FROM " + akcija.vratiNazivTabele() + " WHERE idRutera= " + ruter.vratiID();
                 SQLiteDataReader sr = cmd.ExecuteReader();
 
                 //formiranje tabele koja će se koristiti za instanciranje i popunjavanje collections objekata odgovarajućeg tipa
-                DataTable tabela___ = new DataTable();
+                DataTable tabela = new DataTable();
                 foreach (string kolona in akcija.vratiNaziveKolona())
                 {
                     DataColumn k = new DataColumn(kolona);
-                    tabela___.Columns.Add(k);
+                    tabela.Columns.Add(k);
                 }
 
-                List<OpstiObjekat> lista___ = new List<OpstiObjekat>();
+                List<OpstiObjekat> lista = new List<OpstiObjekat>();
                 //insertovanje svakog selektovanog podatka u tabelu
                 while (sr.Read())
                 {
@@ -114,14 +114,14 @@ namespace LorvoRio.DBBR
                         indeks++;
                     }
                     //upisivanje reda u tabelu
-                    DataRow red = tabela___.NewRow();
+                    DataRow red = tabela.NewRow();
                     red.ItemArray = dataRed;
 
                     //dodavanje u listu akcija
-                    lista___.Add(akcija.popuniObjekat(red));
+                    lista.Add(akcija.popuniObjekat(red));
                 }
 
-                return lista___;
+                return lista;
             }
             catch (Exception ex)
             {
@@ -131,7 +131,7 @@ namespace LorvoRio.DBBR
             }
             finally
             {
-                conn___.Close();
+                conn.Close();
             }
         }
 
@@ -141,21 +141,21 @@ namespace LorvoRio.DBBR
         /// </summary>
         public int dajIdGrupeZaAkciju(int idAkcije, int idTipaAkcije, int idRutera) {
 
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
-            conn___.Open();
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
+            conn.Open();
 
             try
             {
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 cmd.CommandText = "SELECT idGrupe FROM grupa_monitoring_ruter WHERE idAkcije =" + idAkcije + " AND idTipaAkcije=" + idTipaAkcije + " AND idRutera=" + idRutera;
-                object ob___ = cmd.ExecuteScalar();
+                object ob = cmd.ExecuteScalar();
 
                 // ExecuteScalar gives null when no row matches. A NULL idGrupe arrives as DBNull,
                 // converts to an empty string and fails in Convert, so it ends up as -1 through
                 // the catch.
-                if (ob___ != null)
+                if (ob != null)
                 {
-                    return Convert.ToInt32(ob___.ToString());
+                    return Convert.ToInt32(ob.ToString());
                 }
                 else {
                     return -1;
@@ -170,7 +170,7 @@ namespace LorvoRio.DBBR
             }
             finally
             {
-                conn___.Close();
+                conn.Close();
             }
         }
 
@@ -180,30 +180,30 @@ namespace LorvoRio.DBBR
         /// </summary>
         public int upisiPodatke(OpstiObjekat oo)
         {
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
-            conn___.Open();
-            SQLiteTransaction transaction___ = conn___.BeginTransaction();
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
+            conn.Open();
+            SQLiteTransaction transaction = conn.BeginTransaction();
             
             //transakcija sa rollback opcijom
-            SQLiteCommand cmd = new SQLiteCommand(conn___);
-            cmd.Transaction = transaction___;
+            SQLiteCommand cmd = new SQLiteCommand(conn);
+            cmd.Transaction = transaction;
             cmd.CommandText = "INSERT INTO " + oo.vratiNazivTabele() + " (" + oo.vratiUslovZaUpis() + ") VALUES ("+ oo.vratiVrednostiZaUpis() + ")";
 
             try
             {
                 cmd.ExecuteNonQuery();
-                transaction___.Commit();
+                transaction.Commit();
                 return 0;
             }
 
             catch (Exception ex)
             {
                 TextFile.debugWrite("Database error: " + ex.Message);
-                transaction___.Rollback();
+                transaction.Rollback();
                 return -1;
             }
             finally {
-                conn___.Close();
+                conn.Close();
             }
         }
 
@@ -214,12 +214,12 @@ namespace LorvoRio.DBBR
         /// </summary>
         public void insertNoMonitoringState(List<OpstiObjekat> checks)
         {
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
             try
             {
 
-                conn___.Open();
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                conn.Open();
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 cmd.CommandType = CommandType.Text;
 
                 DO.Check check = null;
@@ -239,8 +239,8 @@ namespace LorvoRio.DBBR
                 TextFile.debugWrite("Database error: " + ex.Message);
             }
             finally {
-                if (conn___ != null)
-                    conn___.Close();
+                if (conn != null)
+                    conn.Close();
             }
         }
 
@@ -251,19 +251,19 @@ namespace LorvoRio.DBBR
         /// </summary>
         public int osveziLastInfo(LastInfo lastInfo)
         {
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
 
             TextFile.debugWrite(string.Format(@"Thread {2}-{0} connected at {1}", lastInfo.IdAkcije, DateTime.Now.ToString("HH:mm:ss.ffff"), lastInfo.IdTipaAkcije));
 
-            conn___.Open();
+            conn.Open();
 
-            SQLiteTransaction transaction___ = null;
+            SQLiteTransaction transaction = null;
 
             //transakcija sa rollback opcijom
-            SQLiteCommand cmdLastInfoSelect = new SQLiteCommand(conn___);
+            SQLiteCommand cmdLastInfoSelect = new SQLiteCommand(conn);
             cmdLastInfoSelect.CommandText = "SELECT idLastInfo FROM last_info WHERE idRutera = " + lastInfo.IdRutera + " AND idAkcije = " + lastInfo.IdAkcije + " AND idTipaAkcije = " + lastInfo.IdTipaAkcije;
 
-            SQLiteCommand cmdStatsSelect = new SQLiteCommand(conn___);
+            SQLiteCommand cmdStatsSelect = new SQLiteCommand(conn);
             cmdStatsSelect.CommandText = "SELECT total, success_count FROM stats WHERE idRutera = " + lastInfo.IdRutera + " AND idAkcije = " + lastInfo.IdAkcije + " AND idTipaAkcije = " + lastInfo.IdTipaAkcije;
             // With no stats row, total starts at 1 and successes at 0. In that case the UPDATE
             // below matches nothing, so no stats row is ever created here.
@@ -272,7 +272,7 @@ namespace LorvoRio.DBBR
             object lastInfoExist;
             try
             {
-                transaction___ = conn___.BeginTransaction();
+                transaction = conn.BeginTransaction();
                 SQLiteDataReader sr = cmdStatsSelect.ExecuteReader();
                 if (sr.Read())
                 {
@@ -289,7 +289,7 @@ namespace LorvoRio.DBBR
             {
                 // Closing the connection also rolls back its open transaction.
                 TextFile.debugWrite("Database error: " + ex.Message);
-                conn___.Close();
+                conn.Close();
                 return -1;
             }
 
@@ -297,13 +297,13 @@ namespace LorvoRio.DBBR
             // action type; the method then falls through to return -1.
             if (lastInfoExist != null)
             {
-                SQLiteCommand cmdLastInfoUpdate = new SQLiteCommand(conn___);
+                SQLiteCommand cmdLastInfoUpdate = new SQLiteCommand(conn);
                 cmdLastInfoUpdate.CommandText = "UPDATE last_info SET rezultatTesta = " + lastInfo.RezultatTesta +
                                                 ", timestamp = @timestamp, poruka=@poruka" +
                                                 " WHERE idLastInfo=" + lastInfoExist;
                 cmdLastInfoUpdate.Parameters.AddWithValue("@timestamp", Convert.ToString(lastInfo.Timestamp));
                 cmdLastInfoUpdate.Parameters.AddWithValue("@poruka", Convert.ToString(lastInfo.Poruka));
-                SQLiteCommand cmdStatsUpdate = new SQLiteCommand(conn___);
+                SQLiteCommand cmdStatsUpdate = new SQLiteCommand(conn);
                 cmdStatsUpdate.CommandText = "UPDATE stats SET total = " + total + ", success_count = " + (lastInfo.RezultatTesta == 1 ? successCount + 1 : successCount) +
                                                 " WHERE idRutera = " + lastInfo.IdRutera + " AND idAkcije = " + lastInfo.IdAkcije + " AND idTipaAkcije = " + lastInfo.IdTipaAkcije;
 
@@ -326,7 +326,7 @@ namespace LorvoRio.DBBR
                         //provera promene stanja
                         if (lastInfo.RezultatTesta != lastInfo.RanijeStanje)
                         {
-                            cmdInsert = new SQLiteCommand(conn___);
+                            cmdInsert = new SQLiteCommand(conn);
                             cmdInsert.CommandText = "insert into state_changed  (idGrupe,idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka) values ({0}, {1}, {2}, {3}, {4}, @timestamp, @poruka)";
                             cmdInsert.CommandText = string.Format(cmdInsert.CommandText, lastInfo.IdGrupe, lastInfo.IdRutera,
                                                                   lastInfo.IdTipaAkcije, lastInfo.IdAkcije,
@@ -343,7 +343,7 @@ namespace LorvoRio.DBBR
                     }
 
                     //commit transakcije
-                    transaction___.Commit();
+                    transaction.Commit();
 
                     return 0;
                 }
@@ -351,18 +351,18 @@ namespace LorvoRio.DBBR
                 catch (Exception ex)
                 {
                     TextFile.debugWrite("Database error: " + ex.Message);
-                    transaction___.Rollback();
+                    transaction.Rollback();
                     return -1;
                 }
                 finally
                 {
-                    conn___.Close();
+                    conn.Close();
                     TextFile.debugWrite(string.Format(@"Thread {2}-{0} disconnected at {1}", lastInfo.IdAkcije, DateTime.Now.ToString("HH:mm:ss.ffff"), lastInfo.IdTipaAkcije));
                 }
             }
             // Reached only when no last_info row exists. The transaction opened above is never
             // committed, so nothing is kept.
-            conn___.Close();
+            conn.Close();
             return -1;
         }
 
@@ -374,23 +374,23 @@ namespace LorvoRio.DBBR
         public OpstiObjekat nadjiPoID(OpstiObjekat oo)
         {
             //citanje podataka iz baze i instanciranje odgovarajućih akcija
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
             
             // A newly created connection is always closed, so this test always opens it.
-            if (conn___.State == ConnectionState.Closed) {
-                conn___.Open();
+            if (conn.State == ConnectionState.Closed) {
+                conn.Open();
             }
 
             try
             {
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 cmd.CommandText = "SELECT * FROM " + oo.vratiNazivTabele() + " WHERE " + oo.vratiUslovZaPretragu() + oo.vratiID();
 
-                DataTable tabela___ = new DataTable();
+                DataTable tabela = new DataTable();
                 foreach (string kolona in oo.vratiNaziveKolona())
                 {
                     DataColumn k = new DataColumn(kolona);
-                    tabela___.Columns.Add(k);
+                    tabela.Columns.Add(k);
                 }
 
                 using (SQLiteDataReader sr = cmd.ExecuteReader())
@@ -407,7 +407,7 @@ namespace LorvoRio.DBBR
                             indeks++;
                         }
                         //upisivanje reda u tabelu
-                        DataRow red = tabela___.NewRow();
+                        DataRow red = tabela.NewRow();
                         red.ItemArray = dataRed;
                         return oo.popuniObjekat(red);
                         
@@ -427,7 +427,7 @@ namespace LorvoRio.DBBR
             }
             finally
             {
-                conn___.Close();
+                conn.Close();
             }
         }
 
@@ -439,19 +439,19 @@ namespace LorvoRio.DBBR
         {
             try
             {
-                SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+                SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
                 try
                 {
-                    conn___.Open();
+                    conn.Open();
 
-                    SQLiteCommand cmd = new SQLiteCommand(conn___);
+                    SQLiteCommand cmd = new SQLiteCommand(conn);
                     cmd.CommandType = CommandType.Text;
                     cmd.CommandText =
                         string.Format(
                             @"INSERT INTO STATE_CHANGED (idGrupe,idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka) SELECT idGrupe,idRutera, idTipaAkcije, idAkcije, {1}, datetime('now','localtime'), '{0}' FROM LAST_INFO",
                             state.ToString(), (int)state);
                     cmd.ExecuteNonQuery();
-                    conn___.Close();
+                    conn.Close();
                 }
                 catch (Exception ex)
                 {
@@ -459,8 +459,8 @@ namespace LorvoRio.DBBR
                 }
                 finally
                 {
-                    if (conn___ != null)
-                        conn___.Close();
+                    if (conn != null)
+                        conn.Close();
                 }
             }
             catch (Exception)
@@ -478,12 +478,12 @@ namespace LorvoRio.DBBR
         /// </summary>
         internal int GetPrethodnoStanje(int ruterID, int tipAkcije, int akcijaID)
         {
-            SQLiteConnection conn___ = new SQLiteConnection(MonitoringService.connectionString);
+            SQLiteConnection conn = new SQLiteConnection(MonitoringService.connectionString);
             try
             {
-                conn___.Open();
+                conn.Open();
 
-                SQLiteCommand cmd = new SQLiteCommand(conn___);
+                SQLiteCommand cmd = new SQLiteCommand(conn);
                 cmd.CommandType = CommandType.Text;
                 // The timestamps are written as yyyy-MM-dd HH:mm:ss text, which sorts in time
                 // order. Rows with the same second tie, and either one may be returned.
@@ -500,8 +500,8 @@ namespace LorvoRio.DBBR
             }
             finally
             {
-                if (conn___ != null)
-                    conn___.Close();
+                if (conn != null)
+                    conn.Close();
             }
         }
     }

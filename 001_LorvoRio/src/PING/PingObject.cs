@@ -113,11 +113,11 @@ namespace LorvoRio.PING
 
         public string vratiUslovZaUpis()
         {
-            string[] kolone___ = vratiNaziveKolona();
+            string[] kolone = vratiNaziveKolona();
             // The join skips the first and last names. With 10 names that gives the 8 from
             // idTipaAkcije to enabled, leaving out idAkcije, which the database assigns, and
             // idGrupe.
-            return string.Join(",", kolone___, 1, kolone___.Length - 2);
+            return string.Join(",", kolone, 1, kolone.Length - 2);
         }
 
         public OpstiObjekat popuniObjekat(DataRow redic)
