@@ -33,7 +33,7 @@ namespace LorvoRio
             string path = ((LogFolderSection)config.GetSection("LogFolderSection")).path;
             if (!string.IsNullOrEmpty(path))
             {
-                TextFile.crateDir(path);
+                TextFile.createDir(path);
                 TextFile.logFolder = path;
             }
             TextFile.debugWrite("Monitoring started");
@@ -50,7 +50,7 @@ namespace LorvoRio
             foreach (Snmp s in checks(dbbr, new Snmp()))
                 start(new SnmpWrapper("get", ruter(dbbr, s.IdRutera), s).snmpThread);
             foreach (SignalObjekat s in checks(dbbr, new SignalObjekat()))
-                start(new SignalWrapper(ruter(dbbr, s.IdRutera), s).signalThred);
+                start(new SignalWrapper(ruter(dbbr, s.IdRutera), s).signalThread);
         }
 
         protected override void OnStop()

@@ -27,7 +27,7 @@ namespace LorvoRio
             // before any connection opens.
             AppDomain.CurrentDomain.SetData("DataDirectory",(object)logFolder);
             // The folder is created before any log file is written into it.
-            TextFile.crateDir(logFolder);
+            TextFile.createDir(logFolder);
             TextFile.logFolder = logFolder;
             ServiceBase[] ServicesToRun;
             ServicesToRun = new ServiceBase[] 

@@ -18,7 +18,7 @@ namespace LorvoRio
         /// <summary>
         /// Appends one line to a per-day file named Log plus yyyyMMdd plus .txt under logFolder.
         /// Failures go to the console and are never thrown. The folder must already exist, since
-        /// crateDir is the method that creates it.
+        /// createDir is the method that creates it.
         /// </summary>
         public static void debugWrite(string txt)
         {
@@ -49,7 +49,7 @@ namespace LorvoRio
             return dt.Year + (dt.Month < 10 ? "0"+dt.Month : ""+dt.Month) + (dt.Day < 10 ? "0"+dt.Day : ""+dt.Day);
         }
 
-        public static void crateDir(string path)
+        public static void createDir(string path)
         {
             if (!Directory.Exists(path))
             {

@@ -29,7 +29,7 @@ namespace LorlaNo
             shareFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Application.ProductName);
             // The connection string below resolves |DataDirectory| to this folder.
             AppDomain.CurrentDomain.SetData("DataDirectory", shareFolder);
-            TextFile.crateDir(shareFolder);
+            TextFile.createDir(shareFolder);
             TextFile.logFolder = shareFolder;
 
             TextFile.debugWrite("Application start");

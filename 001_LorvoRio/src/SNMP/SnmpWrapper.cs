@@ -282,7 +282,7 @@ namespace LorvoRio.SNMP
                                             throw new WrongResponseTypeException();
                                         }
 
-                                        info.RezultatTesta = CheckStrignResponse(this.snmpObjekat, response) ? (int)State.Success : (int)State.failed;
+                                        info.RezultatTesta = CheckStringResponse(this.snmpObjekat, response) ? (int)State.Success : (int)State.failed;
 
                                         break;
                                 }
@@ -354,7 +354,7 @@ namespace LorvoRio.SNMP
             return false;
         }
 
-        private bool CheckStrignResponse(Snmp snmpObjekat, string output)
+        private bool CheckStringResponse(Snmp snmpObjekat, string output)
         {
             switch (snmpObjekat.UslovZaProlaz)
             {

@@ -56,7 +56,7 @@ namespace LorvoRio.Signal
             }
         }
 
-        public void signalThred()
+        public void signalThread()
         {
             try
             {
