@@ -144,8 +144,8 @@ namespace LorvoRio.SNMP
         {
 			String stna="1.3";			
 
-            int Mib_Name_Length2 = mibin[6];//MIB length is (dynamic)
-            int desno2 = 6 + Mib_Name_Length2 + 17;
+            int communityLength = mibin[6];//community length is (dynamic)
+            int desno2 = 6 + communityLength + 17;
             int lngt2 = mibin[desno2] - 1;
             desno2 += 2;
             int mit;
@@ -176,10 +176,10 @@ namespace LorvoRio.SNMP
                     {
                         count++;
 
-                        byte[] header = this.get(this.requestType, this.ruterObjekat.IpAdresa, this.snmpObjekat.CommunityString, this.snmpObjekat.Oid);
+                        byte[] reply = this.get(this.requestType, this.ruterObjekat.IpAdresa, this.snmpObjekat.CommunityString, this.snmpObjekat.Oid);
 
 
-                        if (header[0] == 0xff)
+                        if (reply[0] == 0xff)
                         {
                             if (count == this.snmpObjekat.BrojPokusaja)
                             {
@@ -212,29 +212,29 @@ namespace LorvoRio.SNMP
                         else
                         {
                             count = 0;
-                            int Mib_Name_Length = System.Convert.ToInt16(header[6]);
-                            int Serial_Num_Length = System.Convert.ToInt16(header[23 + Mib_Name_Length]);
-                            int varBind_Length = System.Convert.ToInt16(header[24 + Mib_Name_Length + Serial_Num_Length]);
-                            int varName_Length = System.Convert.ToInt16(header[25 + Mib_Name_Length + Serial_Num_Length]);
-                            int var_Position = 26 + Mib_Name_Length + Serial_Num_Length;
+                            int communityLength = System.Convert.ToInt16(reply[6]);
+                            int oidLength = System.Convert.ToInt16(reply[23 + communityLength]);
+                            int valueType = System.Convert.ToInt16(reply[24 + communityLength + oidLength]);
+                            int valueLength = System.Convert.ToInt16(reply[25 + communityLength + oidLength]);
+                            int valuePosition = 26 + communityLength + oidLength;
                             var response = "";
 
-                            byte[] datatype = new byte[varName_Length];
+                            byte[] valueBytes = new byte[valueLength];
 
-                            Array.Copy(header, var_Position, datatype, 0, varName_Length);
+                            Array.Copy(reply, valuePosition, valueBytes, 0, valueLength);
 
                             if (BitConverter.IsLittleEndian)
                             {
-                                List<byte> list = new List<byte>(datatype);
+                                List<byte> list = new List<byte>(valueBytes);
                                 list.Reverse();
-                                datatype = list.ToArray();
+                                valueBytes = list.ToArray();
                             }
 
                             LastInfo info = new LastInfo();
                         
                             try
                             {
-                                switch (varBind_Length)
+                                switch (valueType)
                                 {
                                     case 0x05:
                                         info.RezultatTesta = (int)State.Success;
@@ -247,19 +247,19 @@ namespace LorvoRio.SNMP
                                     case 0x46: //Counter64
                                         Object numericMibData = 0;
                                         
-                                        switch (varName_Length)
+                                        switch (valueLength)
                                         {
                                             //Format the Data in DataType
-                                            case 1: numericMibData = datatype[0]; break;
-                                            case 2: numericMibData = System.BitConverter.ToInt16(datatype, 0);
+                                            case 1: numericMibData = valueBytes[0]; break;
+                                            case 2: numericMibData = System.BitConverter.ToInt16(valueBytes, 0);
                                                 TextFile.debugWrite(((short)numericMibData).ToString());
                                                 break;
-                                            case 4: numericMibData = System.BitConverter.ToInt32(datatype, 0); break;
-                                            case 8: numericMibData = System.BitConverter.ToInt64(datatype, 0); break;
-                                            case 3: numericMibData = datatype[0] | datatype[1] << 8 | datatype[2] << 16; break;
+                                            case 4: numericMibData = System.BitConverter.ToInt32(valueBytes, 0); break;
+                                            case 8: numericMibData = System.BitConverter.ToInt64(valueBytes, 0); break;
+                                            case 3: numericMibData = valueBytes[0] | valueBytes[1] << 8 | valueBytes[2] << 16; break;
                                             case 5: case 6: case 7:
                                                 long wide = 0;
-                                                for (int b = varName_Length - 1; b >= 0; b--) wide = wide << 8 | datatype[b];
+                                                for (int b = valueLength - 1; b >= 0; b--) wide = wide << 8 | valueBytes[b];
                                                 numericMibData = wide; break;
                                         }
 
@@ -276,7 +276,7 @@ namespace LorvoRio.SNMP
                                         break;
                                     case 0x40: //IpAddress
                                     default: //String
-                                        response = Encoding.ASCII.GetString(header, var_Position, varName_Length);
+                                        response = Encoding.ASCII.GetString(reply, valuePosition, valueLength);
                                         if (this.snmpObjekat.TipRezultata != "String")
                                         {
                                             throw new WrongResponseTypeException();
@@ -286,13 +286,13 @@ namespace LorvoRio.SNMP
 
                                         break;
                                 }
-                                info.Poruka = string.Format("Datatype: {0}, Length: {2}, Value: {1}", varBind_Length, response, varName_Length);
+                                info.Poruka = string.Format("Datatype: {0}, Length: {2}, Value: {1}", valueType, response, valueLength);
                                 
                             }
                             catch (WrongResponseTypeException)
                             {
                                 info.RezultatTesta = (int)State.failed;
-                                info.Poruka = string.Format("Datatype: {0}, Length: {2}, Value: {1}. Wrong result type.", varBind_Length, response, varName_Length);
+                                info.Poruka = string.Format("Datatype: {0}, Length: {2}, Value: {1}. Wrong result type.", valueType, response, valueLength);
                              
                             }
                             catch (Exception ex)
