@@ -25,7 +25,7 @@ namespace LorvoRio
             string logFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) +  "\\Management and Monitoring" ;
             // Points |DataDirectory| in connection strings at the log folder. This must happen
             // before any connection opens.
-            AppDomain.CurrentDomain.SetData("DataDirectory",(object)logFolder);
+            AppDomain.CurrentDomain.SetData("DataDirectory",logFolder);
             // The folder is created before any log file is written into it.
             TextFile.createDir(logFolder);
             TextFile.logFolder = logFolder;

@@ -119,7 +119,7 @@ namespace LorvoRio.DBBR
             lock (queueLock)
             {
                 if (buffer.Count == 1) 
-                    (emptyBuffer).Reset();  
+                    emptyBuffer.Reset();  
                 info = buffer.Dequeue();
             }
             return info; 

@@ -301,8 +301,8 @@ namespace LorvoRio.DBBR
                 cmdLastInfoUpdate.CommandText = "UPDATE last_info SET rezultatTesta = " + lastInfo.RezultatTesta +
                                                 ", timestamp = @timestamp, poruka=@poruka" +
                                                 " WHERE idLastInfo=" + lastInfoExist;
-                cmdLastInfoUpdate.Parameters.AddWithValue("@timestamp", Convert.ToString(lastInfo.Timestamp));
-                cmdLastInfoUpdate.Parameters.AddWithValue("@poruka", Convert.ToString(lastInfo.Poruka));
+                cmdLastInfoUpdate.Parameters.AddWithValue("@timestamp", lastInfo.Timestamp);
+                cmdLastInfoUpdate.Parameters.AddWithValue("@poruka", lastInfo.Poruka);
                 SQLiteCommand cmdStatsUpdate = new SQLiteCommand(conn);
                 cmdStatsUpdate.CommandText = "UPDATE stats SET total = " + total + ", success_count = " + (lastInfo.RezultatTesta == 1 ? successCount + 1 : successCount) +
                                                 " WHERE idRutera = " + lastInfo.IdRutera + " AND idAkcije = " + lastInfo.IdAkcije + " AND idTipaAkcije = " + lastInfo.IdTipaAkcije;
@@ -331,8 +331,8 @@ namespace LorvoRio.DBBR
                             cmdInsert.CommandText = string.Format(cmdInsert.CommandText, lastInfo.IdGrupe, lastInfo.IdRutera,
                                                                   lastInfo.IdTipaAkcije, lastInfo.IdAkcije,
                                                                   lastInfo.RezultatTesta);
-                            cmdInsert.Parameters.AddWithValue("@timestamp", Convert.ToString(lastInfo.Timestamp));
-                            cmdInsert.Parameters.AddWithValue("@poruka", Convert.ToString(lastInfo.Poruka));
+                            cmdInsert.Parameters.AddWithValue("@timestamp", lastInfo.Timestamp);
+                            cmdInsert.Parameters.AddWithValue("@poruka", lastInfo.Poruka);
                             TextFile.debugWrite(cmdInsert.CommandText);
                             cmdInsert.ExecuteNonQuery();
                         }

@@ -16,7 +16,7 @@ namespace LorvoRio.Konfiguracija
             }
             set 
             {
-                this["connectionString"] = (object)value;
+                this["connectionString"] = value;
             }
         }
     }

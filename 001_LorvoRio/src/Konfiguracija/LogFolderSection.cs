@@ -16,7 +16,7 @@ namespace LorvoRio.Konfiguracija
             }
             set
             {
-                this["path"] = (object)value;
+                this["path"] = value;
             }
         }
     }

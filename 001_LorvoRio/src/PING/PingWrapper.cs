@@ -63,8 +63,7 @@ namespace LorvoRio.PING
                     try
                     {
                         //current date and time
-                        DateTime dt = new DateTime();
-                        dt = DateTime.Now;
+                        DateTime dt = DateTime.Now;
                         Console.WriteLine();
                         Console.WriteLine("Vreme: {0}", dt.ToString());
                         Console.WriteLine();
@@ -101,7 +100,7 @@ namespace LorvoRio.PING
                                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                                 li.IdAkcije = PingObject.IdAkcije;
                                                 li.RezultatTesta = 1;
-                                                li.Timestamp = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                                li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                                 li.Poruka = "Reply from: " + reply.Address + ": bytes = " + reply.Buffer.Length + " time=" + reply.RoundtripTime + "ms TTL=" + reply.Options.Ttl;
                                                 // RanijeStanje records the state before this result,
                                                 // so a change from 0 to 1 can be seen in one row.
@@ -130,7 +129,7 @@ namespace LorvoRio.PING
                                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                                 li.IdAkcije = PingObject.IdAkcije;
                                                 li.RezultatTesta = 0;
-                                                li.Timestamp = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                                li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                                 li.Poruka = "Reply time longer then specified";
                                                 li.RanijeStanje = PrethodnoStanje.Value;
                                                 
@@ -157,7 +156,7 @@ namespace LorvoRio.PING
                                             li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                             li.IdAkcije = PingObject.IdAkcije;
                                             li.RezultatTesta = 0;
-                                            li.Timestamp = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                            li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                             li.Poruka = "Timeout expired: " + RuterObject.IpAdresa;
                                             li.RanijeStanje = PrethodnoStanje.Value;
                                            
@@ -182,7 +181,7 @@ namespace LorvoRio.PING
                                             li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                             li.IdAkcije = PingObject.IdAkcije;
                                             li.RezultatTesta = 0;
-                                            li.Timestamp = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                            li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                             li.Poruka = "Ping failed: " + RuterObject.IpAdresa;
                                             li.RanijeStanje = PrethodnoStanje.Value;
                                             
@@ -212,7 +211,7 @@ namespace LorvoRio.PING
                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                 li.IdAkcije = PingObject.IdAkcije;
                                 li.RezultatTesta = 0;
-                                li.Timestamp = (DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                 li.Poruka = "Ping failed for unknown reason";
                                 li.RanijeStanje = PrethodnoStanje.Value;
 

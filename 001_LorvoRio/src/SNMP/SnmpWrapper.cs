@@ -118,7 +118,7 @@ namespace LorvoRio.SNMP
             SnmpReceive[i++] =0x2b;
 
             for(j=2; j<mib_len; j++) {
-                SnmpReceive[i++] = System.Convert.ToByte(SnmpInput[j]);
+                SnmpReceive[i++] = SnmpInput[j];
             }
             SnmpReceive[i++] =0x05;
             SnmpReceive[i++] =0x00;
@@ -151,10 +151,10 @@ namespace LorvoRio.SNMP
             int mit;
             for (int k = desno2; k < (desno2 + lngt2); k++)
             {
-                mit = System.Convert.ToInt16(mibin[k]);
+                mit = mibin[k];
                 if (mit > 128)
                 {
-                    mit = mit / 128 * 128 + System.Convert.ToInt16(mibin[k + 1]);
+                    mit = mit / 128 * 128 + mibin[k + 1];
                     k++;
                 }
                 stna += "." + mit;
@@ -212,10 +212,10 @@ namespace LorvoRio.SNMP
                         else
                         {
                             count = 0;
-                            int communityLength = System.Convert.ToInt16(reply[6]);
-                            int oidLength = System.Convert.ToInt16(reply[23 + communityLength]);
-                            int valueType = System.Convert.ToInt16(reply[24 + communityLength + oidLength]);
-                            int valueLength = System.Convert.ToInt16(reply[25 + communityLength + oidLength]);
+                            int communityLength = reply[6];
+                            int oidLength = reply[23 + communityLength];
+                            int valueType = reply[24 + communityLength + oidLength];
+                            int valueLength = reply[25 + communityLength + oidLength];
                             int valuePosition = 26 + communityLength + oidLength;
                             var response = "";
 
