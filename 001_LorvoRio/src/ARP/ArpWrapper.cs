@@ -130,7 +130,7 @@ namespace LorvoRio.ARP
                             li.IdRutera = ArpObjekat.IdRutera;
                             li.IdTipaAkcije = ArpObjekat.IdTipaAkcije;
                             li.IdAkcije = ArpObjekat.IdAkcije;
-                            li.RezultatTesta = 1;
+                            li.RezultatTesta = (int)State.Success;
                             li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                             li.Poruka = "Ip Address: " + RuterObjekat.IpAdresa + ", MAC: " + mac;
                             li.RanijeStanje = PrethodnoStanje.Value;
@@ -157,7 +157,7 @@ namespace LorvoRio.ARP
                             li.IdRutera = ArpObjekat.IdRutera;
                             li.IdTipaAkcije = ArpObjekat.IdTipaAkcije;
                             li.IdAkcije = ArpObjekat.IdAkcije;
-                            li.RezultatTesta = 0;
+                            li.RezultatTesta = (int)State.failed;
                             li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                             li.Poruka = "Arp failed for: " + RuterObjekat.IpAdresa;
                             li.RanijeStanje = PrethodnoStanje.Value;

@@ -78,7 +78,7 @@ namespace LorvoRio.DBBR
                 command.CommandText = "UPDATE last_info SET rezultatTesta = " + info.RezultatTesta + ", timestamp = @timestamp, poruka=@poruka WHERE idLastInfo=" + commandResult;
                 command.Parameters.AddWithValue("@timestamp", info.Timestamp);
                 command.Parameters.AddWithValue("@poruka", info.Poruka);
-                statsCommand.CommandText = "UPDATE stats SET total = " + (++total) + ", success_count = " + (info.RezultatTesta == 1 ? successCount + 1 : successCount) + " WHERE idRutera = " + info.IdRutera + " AND idAkcije = " + info.IdAkcije + " AND idTipaAkcije = " + info.IdTipaAkcije;
+                statsCommand.CommandText = "UPDATE stats SET total = " + (++total) + ", success_count = " + (info.RezultatTesta == (int)State.Success ? successCount + 1 : successCount) + " WHERE idRutera = " + info.IdRutera + " AND idAkcije = " + info.IdAkcije + " AND idTipaAkcije = " + info.IdTipaAkcije;
 
                 command.ExecuteNonQuery();
                 statsCommand.ExecuteNonQuery();

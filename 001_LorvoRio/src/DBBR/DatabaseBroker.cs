@@ -228,7 +228,7 @@ namespace LorvoRio.DBBR
                 {
                     // A check of a type Check does not recognise is written with all ids 0.
                     check = new DO.Check(oo);
-                    cmd.CommandText = string.Format("INSERT INTO state_changed  (idGrupe,idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka) VALUES ({0}, {1}, {2}, {3}, {4}, '{5}', '{6}')", check.GroupId, check.RouterId, check.ActionTypeId, check.ActionId, -1, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "Monitoring stoped.");
+                    cmd.CommandText = string.Format("INSERT INTO state_changed  (idGrupe,idRutera, idTipaAkcije, idAkcije, rezultatTesta, timestamp, poruka) VALUES ({0}, {1}, {2}, {3}, {4}, '{5}', '{6}')", check.GroupId, check.RouterId, check.ActionTypeId, check.ActionId, (int)State.NoMonitoring, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "Monitoring stoped.");
                     cmd.ExecuteNonQuery();
                 }
                
@@ -304,7 +304,7 @@ namespace LorvoRio.DBBR
                 cmdLastInfoUpdate.Parameters.AddWithValue("@timestamp", lastInfo.Timestamp);
                 cmdLastInfoUpdate.Parameters.AddWithValue("@poruka", lastInfo.Poruka);
                 SQLiteCommand cmdStatsUpdate = new SQLiteCommand(conn);
-                cmdStatsUpdate.CommandText = "UPDATE stats SET total = " + total + ", success_count = " + (lastInfo.RezultatTesta == 1 ? successCount + 1 : successCount) +
+                cmdStatsUpdate.CommandText = "UPDATE stats SET total = " + total + ", success_count = " + (lastInfo.RezultatTesta == (int)State.Success ? successCount + 1 : successCount) +
                                                 " WHERE idRutera = " + lastInfo.IdRutera + " AND idAkcije = " + lastInfo.IdAkcije + " AND idTipaAkcije = " + lastInfo.IdTipaAkcije;
 
                 SQLiteCommand cmdInsert = null;

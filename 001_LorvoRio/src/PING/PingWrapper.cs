@@ -99,7 +99,7 @@ namespace LorvoRio.PING
                                                 li.IdRutera = PingObject.IdRutera;
                                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                                 li.IdAkcije = PingObject.IdAkcije;
-                                                li.RezultatTesta = 1;
+                                                li.RezultatTesta = (int)State.Success;
                                                 li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                                 li.Poruka = "Reply from: " + reply.Address + ": bytes = " + reply.Buffer.Length + " time=" + reply.RoundtripTime + "ms TTL=" + reply.Options.Ttl;
                                                 // RanijeStanje records the state before this result,
@@ -112,7 +112,7 @@ namespace LorvoRio.PING
                                                     // The state moves only after the enqueue succeeds.
                                                     // If the enqueue fails, the next row reports the
                                                     // same previous state.
-                                                    PrethodnoStanje = 1;
+                                                    PrethodnoStanje = (int)State.Success;
                                                   
                                                 }
                                                 catch (Exception)
@@ -128,7 +128,7 @@ namespace LorvoRio.PING
                                                 li.IdRutera = PingObject.IdRutera;
                                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                                 li.IdAkcije = PingObject.IdAkcije;
-                                                li.RezultatTesta = 0;
+                                                li.RezultatTesta = (int)State.failed;
                                                 li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                                 li.Poruka = "Reply time longer then specified";
                                                 li.RanijeStanje = PrethodnoStanje.Value;
@@ -136,7 +136,7 @@ namespace LorvoRio.PING
                                                 try
                                                 {
                                                     Program.dbQueue.Enqueue(li);
-                                                    PrethodnoStanje = 0;
+                                                    PrethodnoStanje = (int)State.failed;
                                                   
                                                 }
                                                 catch (Exception)
@@ -155,7 +155,7 @@ namespace LorvoRio.PING
                                             li.IdRutera = PingObject.IdRutera;
                                             li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                             li.IdAkcije = PingObject.IdAkcije;
-                                            li.RezultatTesta = 0;
+                                            li.RezultatTesta = (int)State.failed;
                                             li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                             li.Poruka = "Timeout expired: " + RuterObject.IpAdresa;
                                             li.RanijeStanje = PrethodnoStanje.Value;
@@ -163,7 +163,7 @@ namespace LorvoRio.PING
                                             try
                                             {
                                                 Program.dbQueue.Enqueue(li);
-                                                PrethodnoStanje = 0;
+                                                PrethodnoStanje = (int)State.failed;
                                               
                                             }
                                             catch (Exception)
@@ -180,7 +180,7 @@ namespace LorvoRio.PING
                                             li.IdRutera = PingObject.IdRutera;
                                             li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                             li.IdAkcije = PingObject.IdAkcije;
-                                            li.RezultatTesta = 0;
+                                            li.RezultatTesta = (int)State.failed;
                                             li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                             li.Poruka = "Ping failed: " + RuterObject.IpAdresa;
                                             li.RanijeStanje = PrethodnoStanje.Value;
@@ -210,7 +210,7 @@ namespace LorvoRio.PING
                                 li.IdRutera = PingObject.IdRutera;
                                 li.IdTipaAkcije = PingObject.IdTipaAkcije;
                                 li.IdAkcije = PingObject.IdAkcije;
-                                li.RezultatTesta = 0;
+                                li.RezultatTesta = (int)State.failed;
                                 li.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                 li.Poruka = "Ping failed for unknown reason";
                                 li.RanijeStanje = PrethodnoStanje.Value;

@@ -189,7 +189,7 @@ namespace LorvoRio.SNMP
                                 info.IdRutera = snmpObjekat.IdRutera;
                                 info.IdTipaAkcije = snmpObjekat.IdTipaAkcije;
                                 info.IdAkcije = snmpObjekat.IdAkcije;
-                                info.RezultatTesta = 0;
+                                info.RezultatTesta = (int)State.failed;
                                 info.Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                 info.Poruka = "No response from " + this.ruterObjekat.IpAdresa;
                                 info.RanijeStanje = this.PrethodnoStanje.Value;
