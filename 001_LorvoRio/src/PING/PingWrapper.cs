@@ -56,7 +56,7 @@ namespace LorvoRio.PING
                 // null, because every result reads its Value.
                 PrethodnoStanje = dbbr.GetPrethodnoStanje(PingObject.IdRutera, PingObject.IdTipaAkcije, PingObject.IdAkcije);
 
-                // AllStop is checked only once per round, so stopping can wait up to BrojPokusaja
+                // AllStop is checked only once per round, so stopping can wait up to BrojPaketa
                 // * Timeout + PeriodProvere milliseconds.
                 while (!Program.AllStop)
                 {
@@ -77,7 +77,7 @@ namespace LorvoRio.PING
                         // 32-byte echo.
                         byte[] buffer = new byte[PingObject.VelicinaPaketa];
 
-                        // Every packet gives its own queued row, so one round gives BrojPokusaja
+                        // Every packet gives its own queued row, so one round gives BrojPaketa
                         // rows. A value of 0 sends nothing but still sleeps.
                         for (int i = 0; i < PingObject.BrojPaketa; i++)
                         {
