@@ -356,8 +356,8 @@ namespace LorlaNo
 
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Form3 F3 = new Form3();
-            F3.Show(this);
+            SettingsForm settingsForm = new SettingsForm();
+            settingsForm.Show(this);
         }
 
         private void mnuFindRouter_Click(object sender, EventArgs e)

@@ -129,7 +129,7 @@ namespace Tests.Program
                 try
                 {
                     gui.Call("settingsToolStripMenuItem_Click", null, EventArgs.Empty);
-                    var f = gui.Window<Form3>();
+                    var f = gui.Window<SettingsForm>();
                     var grid = f.Named<PropertyGrid>("propertyGrid1");
                     Assert.Same(settings, gui.Ui(() => grid.SelectedObject));
                     Assert.Same(gui.Form, gui.Ui(() => f.Owner));

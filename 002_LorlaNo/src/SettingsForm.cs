@@ -4,9 +4,9 @@ using System.Windows.Forms;
 namespace LorlaNo
 {
     /// <summary>Settings: shows every setting of the program and saves those a user may change.</summary>
-    internal partial class Form3 : Form
+    internal partial class SettingsForm : Form
     {
-        public Form3()
+        public SettingsForm()
         {
             InitializeComponent();
             propertyGrid1.SelectedObject = Properties.Settings.Default;

@@ -1,6 +1,6 @@
 namespace LorlaNo
 {
-    partial class Form3
+    partial class SettingsForm
     {
         private System.Windows.Forms.PropertyGrid propertyGrid1;
         private System.Windows.Forms.Button btnSave;
