@@ -6,5 +6,5 @@ namespace LorlaNo
     /// Result of comparing two versions: whether the candidate is newer than, equal to, or older
     /// than the current one.
     /// </summary>
-    enum SuberversionCheck { Newer, Same, Older }
+    enum VersionCheck { Newer, Same, Older }
 }
