@@ -300,7 +300,7 @@ namespace LorlaNo
             // start byte and leaves out the checksum and end bytes.
             for (int i = 1; i < (5 + length); i++)
             {
-                temp = (byte)((byte)temp^ret[i]);
+                temp = (byte)(temp^ret[i]);
             }
             return temp;
         }

@@ -477,7 +477,7 @@ namespace LorlaNo
                         foreach (AlarmInterface ai in node1.Alarms)
                         {
                             System.Console.WriteLine("ID tipa = " + ai.getIdTipa() + ", idAlarma=" + ai.getIdAlarma());
-                            dt = this.za_alarmTableAdapter1.GetDataByAlarm((long)ai.getIdTipa(), (long)ai.getIdAlarma());
+                            dt = this.za_alarmTableAdapter1.GetDataByAlarm(ai.getIdTipa(), ai.getIdAlarma());
                             if (dt.Rows.Count>0)
                             {
                                 foreach (System.Data.DataRow dr in dt.Rows)

@@ -676,7 +676,7 @@ namespace LorlaNo
             {
                 if (tn.Tag is GroupNode)
                 {
-                    if ((tn as TreeNode).Nodes.Count > 0)
+                    if (tn.Nodes.Count > 0)
                     {
                         id_state_array.Add((tn.Tag as GroupNode).idGrupe, tn.IsExpanded);
                         saveSubNodes(tn);
@@ -928,7 +928,7 @@ namespace LorlaNo
             }
 
             string checkType="";
-            switch ((int)idTipaAkcije)
+            switch (idTipaAkcije)
             {
                 
                 case 1:

@@ -436,7 +436,7 @@ namespace LorlaNo
               {
                   // Id -1 with type -1 matches no router, which empties the file grid when no row
                   // is current.
-                  ruter_fajlTableAdapter.FillByIDRutera(ruterDataSet.ruter_fajl, (long)Convert.ChangeType(-1, typeof(long)), -1);
+                  ruter_fajlTableAdapter.FillByIDRutera(ruterDataSet.ruter_fajl, -1, -1);
               }
               catch (Exception exp)
               {
@@ -709,7 +709,7 @@ namespace LorlaNo
               if (cmbFileType.SelectedValue != null)
               {
                   ruter_fajlTableAdapter.FillByIDRutera(ruterDataSet.ruter_fajl, 
-                      (long)Convert.ChangeType(RouterParams.currentRouterId, typeof(long)), int.Parse(cmbFileType.SelectedValue.ToString())); 
+                      RouterParams.currentRouterId, int.Parse(cmbFileType.SelectedValue.ToString())); 
                   fajlTableAdapter.FillByTipFajla(ruterDataSet.fajl, long.Parse(cmbFileType.SelectedValue.ToString()));
                   // File type 2 is the only type that shows the View column, and the content
                   // viewer gets it as its flag.

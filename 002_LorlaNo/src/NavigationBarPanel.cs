@@ -28,7 +28,7 @@ namespace LorlaNo
                 PointF dim = getDimensions();
                 // With 5 rows and a height of 100, each band is 20 high and takes the full panel
                 // width.
-                return new PointF(dim.X, (float)getDimensions().Y / getRowCount());
+                return new PointF(dim.X, getDimensions().Y / getRowCount());
             }
             // With no rows the single band fills the whole panel.
             return getDimensions();
