@@ -226,7 +226,7 @@ namespace LorlaNo
             }
             
             // Router verification can take long, so the read timeout is tripled to 180 seconds.
-            stream.ReadTimeout = 60000 * 3;
+            stream.ReadTimeout = TIMEOUT * 3;
             // First byte read here is expected to be STX and is not checked. The first block type
             // follows; each block ends by reading the next one, or ETX.
             int c = stream.ReadByte();

@@ -239,8 +239,9 @@ namespace LorlaNo
         private void addCheckToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            // The 0 and 3 passed to AddCheck select which kind of check the dialog opens with.
-            AddCheck ac = new AddCheck(groupsTree.SelectedNode,0,this);
+            // The page passed to AddCheck (pingCheck here, 3 for signal level below) selects which
+            // kind of check the dialog opens with.
+            AddCheck ac = new AddCheck(groupsTree.SelectedNode,(int)Type_checks.pingCheck,this);
             ac.ShowDialog(this);
         }
 
@@ -496,7 +497,7 @@ namespace LorlaNo
         {
             // The last argument picks the alarm kind: 1 mail, 2 SMS, 3 balloon, 4 event log, as
             // used by the menu items below.
-            AlarmCheck ac = new AlarmCheck(int.Parse((failedChecksBindingSource.Current as DataRowView)["idTipaAkcije"].ToString()), int.Parse((failedChecksBindingSource.Current as DataRowView)["idAkcije"].ToString()), 4);
+            AlarmCheck ac = new AlarmCheck(int.Parse((failedChecksBindingSource.Current as DataRowView)["idTipaAkcije"].ToString()), int.Parse((failedChecksBindingSource.Current as DataRowView)["idAkcije"].ToString()), (int)Type_checks.erroLogCheck);
             DialogResult dr = ac.ShowDialog();
             reflectDataChanges(dr);
         }
@@ -759,7 +760,7 @@ namespace LorlaNo
 
                 // Clear and Fill run under the writer lock so a reader never sees the table empty
                 // or half filled; the lock is released in finally even when Fill throws.
-                rwl.AcquireWriterLock(-1);
+                rwl.AcquireWriterLock(System.Threading.Timeout.Infinite);
                 try
                 {
                     LastChecksState.Clear();
@@ -897,7 +898,7 @@ namespace LorlaNo
             // LastChecksState is refilled under the writer lock in RefreshChecks, so it is read
             // only under the reader lock; the DataView is copied to a table inside the lock and
             // the filtering afterwards works on that copy.
-            rwl.AcquireReaderLock(-1);
+            rwl.AcquireReaderLock(System.Threading.Timeout.Infinite);
             try
             {
                 // Restricts the cached check rows to routers under the group; an empty group

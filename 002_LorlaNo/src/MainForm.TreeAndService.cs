@@ -860,7 +860,7 @@ namespace LorlaNo
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)
         {
-            AlarmCheck form = new AlarmCheck(long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idTipaAkcije"].Value.ToString()), long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idAkcije"].Value.ToString()), 4);
+            AlarmCheck form = new AlarmCheck(long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idTipaAkcije"].Value.ToString()), long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idAkcije"].Value.ToString()), (int)Type_checks.erroLogCheck);
             DialogResult dr = form.ShowDialog();
             reflectDataChanges(dr);
         }
