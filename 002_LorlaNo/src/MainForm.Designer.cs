@@ -467,14 +467,14 @@ namespace LorlaNo
             //AKTIVIRANJE ALARMA
                 try
                 {
-                    HostNode node1 = (HostNode)node.Tag;
-                    if (node1.Alarms.Count > 0)
+                    HostNode host = (HostNode)node.Tag;
+                    if (host.Alarms.Count > 0)
                     {
                         //PROCITAJ KOJI ALARM ZADOVOLJAVA ACTIVATION CONDITION,
                         //PO ID TIPA ALARMA PREKO KOJEG SE TO RADI SAZNACES OBJEKAT KOJI JE TIPA TIPALARMA
                         //POZIVAS METODU SKLADISTo SA PARAMETRIMA STATUSPROVERE I IDALARMA
                         System.Data.DataTable dt;
-                        foreach (AlarmInterface ai in node1.Alarms)
+                        foreach (AlarmInterface ai in host.Alarms)
                         {
                             System.Console.WriteLine("ID tipa = " + ai.getIdTipa() + ", idAlarma=" + ai.getIdAlarma());
                             dt = this.za_alarmTableAdapter1.GetDataByAlarm(ai.getIdTipa(), ai.getIdAlarma());
@@ -490,7 +490,7 @@ namespace LorlaNo
                                         case "3": check_type="SNMP"; break;
                                         case "4": check_type="signal"; break;
                                     }
-                                    string message = node1.hostCaption + " changed state to "+(dr["status"].ToString()=="1"?"ON":"OFF")+" for " + check_type + " check.";
+                                    string message = host.hostCaption + " changed state to "+(dr["status"].ToString()=="1"?"ON":"OFF")+" for " + check_type + " check.";
                                     try
                                     {
                                         ai.executeAlarm(message, (dr["status"].ToString() == "1" ? true : false));

@@ -571,9 +571,9 @@ namespace LorlaNo
 
         public void StopServiceThread()
         {
-            Thread uploader = new Thread(this.StopService);
-            uploader.IsBackground = true;
-            uploader.Start();
+            Thread stopper = new Thread(this.StopService);
+            stopper.IsBackground = true;
+            stopper.Start();
         }
 
         public void RestartServiceThread()
