@@ -571,9 +571,9 @@ namespace LorlaNo
 
         public void StopServiceThread()
         {
-            Thread uploader = new Thread(this.StopService);
-            uploader.IsBackground = true;
-            uploader.Start();
+            Thread stopper = new Thread(this.StopService);
+            stopper.IsBackground = true;
+            stopper.Start();
         }
 
         public void RestartServiceThread()
@@ -676,7 +676,7 @@ namespace LorlaNo
             {
                 if (tn.Tag is GroupNode)
                 {
-                    if ((tn as TreeNode).Nodes.Count > 0)
+                    if (tn.Nodes.Count > 0)
                     {
                         id_state_array.Add((tn.Tag as GroupNode).idGrupe, tn.IsExpanded);
                         saveSubNodes(tn);
@@ -860,7 +860,7 @@ namespace LorlaNo
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)
         {
-            AlarmCheck form = new AlarmCheck(long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idTipaAkcije"].Value.ToString()), long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idAkcije"].Value.ToString()), 4);
+            AlarmCheck form = new AlarmCheck(long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idTipaAkcije"].Value.ToString()), long.Parse(ruteriDataGridView.SelectedRows[0].Cells["idAkcije"].Value.ToString()), (int)Type_checks.erroLogCheck);
             DialogResult dr = form.ShowDialog();
             reflectDataChanges(dr);
         }
@@ -928,7 +928,7 @@ namespace LorlaNo
             }
 
             string checkType="";
-            switch ((int)idTipaAkcije)
+            switch (idTipaAkcije)
             {
                 
                 case 1:
