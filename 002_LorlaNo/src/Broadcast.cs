@@ -313,8 +313,7 @@ namespace LorlaNo
         {
             while (true)
             {
-                DateTime pocetak = new DateTime();
-                pocetak = DateTime.Now;
+                DateTime pocetak = DateTime.Now;
                 Console.WriteLine();
                 Console.WriteLine("Vreme: {0}", pocetak.ToString());
                 Console.WriteLine();

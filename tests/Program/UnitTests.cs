@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests.Program
 {
-    /// <summary>Issue 6: units new, edited, searched, deleted, their status read, the network scanned.
+    /// <summary>Units new, edited, searched, deleted, their status read, the network scanned.
     /// Dialogs open through MainForm's menu handlers (ShowDialog) and are worked while they are open.</summary>
     public class UnitTests
     {
