@@ -68,9 +68,9 @@ namespace Tests.Program
             using (var gui = new Gui(twoUnits))
             {
                 var grid = gui.Get<DataGridView>("ruteriDataGridView");
-                // A group whose one unit sits right in it shows that unit on selection, before any refresh.
-                select(gui, "Branch");
-                Assert.Equal(1, gui.Ui(() => grid.Rows.Count));
+                // A group whose one unit sits right in it shows that unit on selection, before any refresh
+                // (both in one UI call, so a refresh begun for the group selected before can't come between).
+                Assert.Equal(1, gui.Ui(() => { select(gui, "Branch"); return grid.Rows.Count; }));
                 select(gui, "Default group");
                 Assert.True(gui.WaitFor(() => grid.Rows.Count == 2));
                 Assert.Equal(new[] { "alpha", "beta" }, gui.Ui(() => grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["hostnameDataGridViewTextBoxColumn"].Value.ToString()).OrderBy(s => s).ToArray()));
